@@ -1,0 +1,18 @@
+namespace Fennetor.IMAnalyzer
+{
+    /// <summary>
+    /// Error type.
+    /// </summary>
+    internal enum ErrorType
+    {
+        /// <summary>
+        /// Recoverable error.
+        /// </summary>
+        Recoverable,
+
+        /// <summary>
+        /// Fatal error.
+        /// </summary>
+        Fatal
+    }
+}

@@ -1,0 +1,10 @@
+using System;
+
+interface ITask : IObservableProgress
+{
+	Guid Guid{get;}
+	void Run();
+	string TaskName{get;}
+	bool IsTaskAllowed(KeyAbstraction keyAbstractionToCheck);
+	string LogFile{get;}
+}

@@ -1,0 +1,8 @@
+using QQUtility;
+
+internal sealed class Icq5Exporter : BaseHistoryExporter
+{
+    #region Properties
+    protected override string DefaultExtension { get; }
+    #endregion
+}

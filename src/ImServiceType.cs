@@ -1,0 +1,12 @@
+internal enum ImServiceType
+{
+	AIM,
+	FACEBOOK,
+	GOOGLE,
+	ICQ,
+	MSN,		
+	MYSPACE,
+	SKYPE,
+	TWITTER,		
+	YAHOO
+}

@@ -1,0 +1,8 @@
+internal enum KeyAbstractionType
+{
+    TopLevel,
+    Messenger,
+    Profile,
+    Contact,
+    Message
+}

@@ -1,0 +1,5 @@
+internal sealed class LastOptionsStorage<T>
+{
+    private static string storageExtension;
+    private static string storageFile;
+}

@@ -1,0 +1,9 @@
+internal enum MessageSortType
+{
+	ReceivedFirst,
+	SentFirst,
+	ByTimeAsc,
+	ByTimeDesc,
+	ByTextAsc,
+	ByTextDesc
+}

@@ -1,0 +1,8 @@
+internal enum ProfileHistoryStatus
+{
+    NotExtracted,
+    Success,
+    Errors,
+    Failed,
+    Extracting
+}

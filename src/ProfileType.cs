@@ -1,0 +1,6 @@
+internal enum ProfileType
+{
+    InstalledProfile,
+    FoundProfile,
+    OpenedProfile
+}

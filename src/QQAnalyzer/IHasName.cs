@@ -1,0 +1,10 @@
+using System.Xml.Serialization;
+
+namespace QQAnalyzer
+{
+	public interface IHasName
+	{
+		string IconName
+		{ get; }
+	}
+}

@@ -1,0 +1,11 @@
+using System.Xml.Serialization;
+
+namespace QQAnalyzer
+{
+	public interface IHistoryExporter
+	{
+		void Export(ExportHistoryOptions exportHistoryOptions, System.Collections.Generic.IEnumerable<KeyAbstraction> keyAbstractionsToGenerate, TaskLogger logger);
+
+		string MainGeneratedFile { get; }
+	}
+}

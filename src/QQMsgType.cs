@@ -1,0 +1,9 @@
+public enum QQMsgType
+{
+	BIM,
+	C2C,
+	Group,
+	Sys,
+	Mobile,
+	TempSession
+}

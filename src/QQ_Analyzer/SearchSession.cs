@@ -1,0 +1,46 @@
+/*
+ * Search session that sits among key abstractions with the "search" icon. It records its options,
+ * its start time, the areas to search in, and the profiles where messages were found.
+ */
+using System;
+using System.Collections.Generic;
+
+namespace QQ_Analyzer
+{
+    internal sealed class SearchSession : KeyAbstraction
+    {
+        public readonly SearchOptions SearchOptions;
+
+        public readonly DateTime StartedAt;
+
+        private List<Profile> profilesWithFoundMessages;
+
+        /// <summary>
+        /// The setter swaps the list itself, so a caller still holding the old list won't see later
+        /// additions.
+        /// </summary>
+        public List<Profile> ProfilesWithFoundMessages
+        {
+            get { return this.profilesWithFoundMessages; }
+            set { this.profilesWithFoundMessages = value; }
+        }
+
+        private IEnumerable<KeyAbstraction> keyAbstractionsToSearchIn;
+
+        public override string IconName
+        {
+            get
+            {
+                return "search";
+            }
+        }
+
+        public IEnumerable<KeyAbstraction> KeyAbstractionsToSearchIn
+        {
+            get
+            {
+                return keyAbstractionsToSearchIn;
+            }
+        }
+    }
+}

@@ -1,0 +1,8 @@
+internal enum SkypeType
+{
+	Old,
+	/// <summary>
+	/// main.db
+	/// </summary>
+	New
+}

@@ -1,0 +1,9 @@
+public enum TimePeriod
+{
+	AllHistory,
+	LastYear,
+	LastMonth,
+	LastWeek,
+	LastDay,
+	SelectedDates
+}

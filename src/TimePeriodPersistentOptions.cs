@@ -1,0 +1,8 @@
+using System;
+
+public sealed class TimePeriodPersistentOptions
+{
+	public int TimePeriod;
+	public DateTime From;
+	public DateTime To;
+}

@@ -1,0 +1,7 @@
+internal enum TopLevelType
+{
+    InstalledIms,
+    FoundIms,
+    SearchResults,
+    InstalledBrowsers
+}

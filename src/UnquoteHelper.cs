@@ -1,0 +1,6 @@
+using System.Text.RegularExpressions;
+
+internal sealed class UnquoteHelper
+{
+    private static Regex tagRegex;
+}
