@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 using IM_Analyzer.Analyzers;
 
-using QQUtility;
+using QQAnalyzer;
 
 internal sealed class HelloFilmStripFile
 {

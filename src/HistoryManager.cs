@@ -27,6 +27,49 @@ internal sealed class HistoryManager
 
     #region Properties
     public static MessageSortType СurrentSortType { get; }
-    public static HistoryManager Instance { get; }
+    public static HistoryManager Instance
+    {
+        get
+        {
+            if (instance == null)
+            {
+                instance = new HistoryManager();
+            }
+
+            return instance;
+        }
+    }
+    #endregion
+
+    #region Constructors
+
+    private HistoryManager()
+    {
+        AnalyzerProfiles = new Dictionary<MessengerType, IList<Profile>>();
+        ContactHistory = new Dictionary<Guid, IList<Message>>();
+        ProfileContacts = new Dictionary<Guid, IList<Contact>>();
+    }
+    #endregion
+
+    #region Methods
+
+    /// <summary>
+    /// Keeps the contacts of an extracted profile and each contact's messages; a profile without history gets no contacts.
+    /// </summary>
+    public void AddHistory(Profile profile, History history)
+    {
+        List<Contact> contacts = new List<Contact>();
+
+        if (history != null)
+        {
+            foreach (Contact contact in history.Contacts.Values)
+            {
+                contacts.Add(contact);
+                ContactHistory[contact.Guid] = contact.Messages;
+            }
+        }
+
+        ProfileContacts[profile.Guid] = contacts;
+    }
     #endregion
 }

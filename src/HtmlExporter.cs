@@ -1,4 +1,4 @@
-using QQUtility;
+using QQAnalyzer;
 
 internal sealed class HtmlExporter : BaseHistoryExporter
 {

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 using Microsoft.Win32;
 
-using QQUtility;
+using QQAnalyzer;
 
 using IM_Analyzer.Analyzers;
 

@@ -3,7 +3,7 @@ using System.Data.OleDb;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 
-using QQUtility;
+using QQAnalyzer;
 
 internal class Icq6LiteAnalyzer : BaseAnalyzer
 {

@@ -4,5 +4,6 @@ internal enum KeyAbstractionType
     Messenger,
     Profile,
     Contact,
-    Message
+    Message,
+    MessengerDesignation
 }

@@ -26,5 +26,6 @@ public enum MessengerType
 	Skype4			= 22,
 	Pidgin          = 23,
     SkypeChatSyncAnalyzer = 24,
-    QQ2009 = 25
+    QQ2009 = 25,
+    IM = 26
 }

@@ -1,7 +1,44 @@
+using System;
+using System.Collections.Generic;
+
 /// <summary>
 /// Static class containig information about instant messengers that program able to process.
 /// </summary>    
 internal static class SupportedIms
 {
-    private static Messenger[] supportedMessengers;
+    #region Fields
+    private static Messenger[] supportedMessengers =
+    {
+        Messenger.Aim,
+        Messenger.Digsby,
+        Messenger.Hello
+    };
+    #endregion
+
+    #region Properties
+    public static IEnumerable<Messenger> Messengers
+    {
+        get { return supportedMessengers; }
+    }
+    #endregion
+
+    #region Methods
+    /// <summary>
+    /// Creates the analyzer of a supported messenger.
+    /// </summary>
+    public static ImAnalyzer GetAnalyzer(Messenger messenger)
+    {
+        switch (messenger)
+        {
+            case Messenger.Aim:
+                return new AimAnalyzer();
+            case Messenger.Digsby:
+                return new DigsbyAnalyzer();
+            case Messenger.Hello:
+                return new HelloAnalyzer();
+            default:
+                throw new ArgumentException(string.Format("Messenger {0} is not supported.", messenger));
+        }
+    }
+    #endregion
 }

@@ -3,5 +3,7 @@ internal enum TopLevelType
     InstalledIms,
     FoundIms,
     SearchResults,
-    InstalledBrowsers
+    InstalledBrowsers,
+    Skype,
+    MySpace
 }

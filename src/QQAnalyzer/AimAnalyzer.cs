@@ -27,6 +27,15 @@ namespace QQAnalyzer
 		#endregion
 		#endregion
 
+		#region Ctor & Dtor...
+		public AimAnalyzer()
+		{
+			this.empiricOne = AimAnalyzer.historyDefaultFolder;
+			this.empiricTwo = AimAnalyzer.profileHistoryDefaultFolder;
+			this.searchEmpirics = new List<string>(new string[] { this.empiricOne, this.empiricTwo });
+		}
+		#endregion
+
 		#region Interfaces implementations...
 
 		#region IAnalyzer Members...

@@ -65,6 +65,9 @@ namespace QQAnalyzer
 		#region Ctor & Dtor...
 		public AndRqAnalyzer()
 		{
+			this.empiricOne = AndRqAnalyzer.contactListFile;
+			this.empiricTwo = AndRqAnalyzer.historySubdir;
+			this.searchEmpirics = new List<string>(new string[] { this.empiricOne, this.empiricTwo });
 		}
 		#endregion
 

@@ -42,6 +42,13 @@ namespace QQAnalyzer
 		#endregion
 		#endregion
 
+		#region Ctor & Dtor...
+		public DigsbyAnalyzer()
+		{
+			this.searchEmpirics = new List<string>(new string[] { DigsbyAnalyzer.digsbyFolderName, DigsbyAnalyzer.digsby });
+		}
+		#endregion
+
 		#region Interfaces implementations...
 
 		#region IAnalyzer Members...

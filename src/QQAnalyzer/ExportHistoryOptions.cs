@@ -11,7 +11,7 @@ namespace QQAnalyzer
 		private ChosenContactsOptions chosenContactsOptions = null;
 		private Encoding targetEncoding = null;
 		private TargetFormat targetFormat = TargetFormat.Xml;
-		private HistoryGenerationType historyGenerationType = HistoryGenerationType.OneCommonHistory;
+		private HistoryGenerationType historyGenerationType = HistoryGenerationType.SingleFile;
 		private string targetFolder = null;
 		private bool openFileAfterGeneration = true;
 		private bool sortAscending = true;

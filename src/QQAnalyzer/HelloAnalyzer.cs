@@ -78,11 +78,11 @@ namespace QQAnalyzer
 				profile.Uin = "Google Hello";
 				Logger.Instance().Trace("profile.Uin = email: " + profile.Uin);
 
-				profile.Config.Add(HelloAnalyzer.chatFileExtension, chatFileSearchMask);
+				profile.Config.Add(HelloAnalyzer.chatLogFolder, Path.Combine(searchFolder, HelloAnalyzer.chatLogFolder));
 
 				Logger.Instance().Trace("Found profile: " + profile.Uin);
 				Logger.Instance().Trace("with configuration:");
-				Logger.Instance().Trace("chatFileSearchMask: " + profile.Config[HelloAnalyzer.chatFileExtension]);
+				Logger.Instance().Trace("chatLogFolder: " + profile.Config[HelloAnalyzer.chatLogFolder]);
 
 				yield return profile;
 			}
@@ -188,7 +188,7 @@ namespace QQAnalyzer
 				string messageText = messageNode.Element("msgcontent").Value;
 				bool received = (bool)messageNode.Attribute("received");
 
-				result.Add(new Message(contactUin, received, messageDateStr, messageText, false));
+				result.Add(new Message(contactUin, !received, messageDateStr, messageText, false));
 			}
 
 			return result;

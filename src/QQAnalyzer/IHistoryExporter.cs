@@ -2,7 +2,7 @@ using System.Xml.Serialization;
 
 namespace QQAnalyzer
 {
-	public interface IHistoryExporter
+	internal interface IHistoryExporter
 	{
 		void Export(ExportHistoryOptions exportHistoryOptions, System.Collections.Generic.IEnumerable<KeyAbstraction> keyAbstractionsToGenerate, TaskLogger logger);
 

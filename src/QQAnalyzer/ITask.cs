@@ -2,7 +2,7 @@ using System;
 
 namespace QQAnalyzer
 {
-	public interface ITask
+	internal interface ITask
 	{
 		void RunTask();
 

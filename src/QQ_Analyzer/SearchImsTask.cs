@@ -4,7 +4,7 @@
  */
 using System;
 using System.Collections.Generic;
-using Telrera;
+using QQAnalyzer;
 
 namespace QQ_Analyzer
 {

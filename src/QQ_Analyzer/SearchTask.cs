@@ -6,7 +6,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
-using Telrera;
+using QQAnalyzer;
 
 namespace QQ_Analyzer
 {

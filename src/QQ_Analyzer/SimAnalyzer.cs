@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Text.RegularExpressions;
 using System.Data.Linq;
-using Telrera;
+using QQAnalyzer;
 
 namespace QQ_Analyzer
 {

@@ -32,6 +32,19 @@ namespace Fennetor.IMAnalyzer
         private static SortFilterOptions defaultValue;
 
         /// <summary>
+        /// Initializes a new instance of the SortFilterOptions class.
+        /// </summary>
+        /// <param name="sortMode">Mode to sort contacts.</param>
+        /// <param name="filterMode">Mode to filter contacts.</param>
+        /// <param name="firstLetters">First letters to search, if filter mode is ByFirstLetters.</param>
+        public SortFilterOptions(SortMode sortMode, FilterMode filterMode, string firstLetters)
+        {
+            SortMode = sortMode;
+            FilterMode = filterMode;
+            FirstLetters = firstLetters;
+        }
+
+        /// <summary>
         /// Gets default sort and filter options.
         /// </summary>
         public static SortFilterOptions Default

@@ -75,5 +75,79 @@ namespace Fennetor.IMAnalyzer
                 return instance;
             }
         }
+
+        /// <summary>
+        /// Gets current executing task, null when none runs.
+        /// </summary>
+        public ITask ExecutingTask
+        {
+            get { return executingTask; }
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the TaskManager class.
+        /// </summary>
+        private TaskManager()
+        {
+            registeredTasks = new Queue<ITask>();
+            taskIsExecuting = new AutoResetEvent(true);
+            TaskProgressHandler = delegate(string operationName, int percents)
+            {
+                if (Progress != null)
+                {
+                    Progress(operationName, percents);
+                }
+            };
+            TaskCompletedHandler = delegate
+            {
+                if (TaskCompleted != null)
+                {
+                    TaskCompleted();
+                }
+            };
+        }
+
+        /// <summary>
+        /// Puts task into the queue; it runs on a worker thread after the tasks queued before it.
+        /// </summary>
+        /// <param name="task">Task to run.</param>
+        public void RegisterTask(ITask task)
+        {
+            lock (registeredTasks)
+            {
+                registeredTasks.Enqueue(task);
+            }
+
+            Thread worker = new Thread(RunNextTask);
+            worker.IsBackground = true;
+            worker.Start();
+        }
+
+        /// <summary>
+        /// Waits for the end of the executing task, then runs the next one of the queue.
+        /// </summary>
+        private void RunNextTask()
+        {
+            taskIsExecuting.WaitOne();
+
+            try
+            {
+                lock (registeredTasks)
+                {
+                    executingTask = registeredTasks.Dequeue();
+                }
+
+                executingTask.Progress += TaskProgressHandler;
+                executingTask.TaskCompleted += TaskCompletedHandler;
+                executingTask.Run();
+                executingTask.Progress -= TaskProgressHandler;
+                executingTask.TaskCompleted -= TaskCompletedHandler;
+            }
+            finally
+            {
+                executingTask = null;
+                taskIsExecuting.Set();
+            }
+        }
     }
 }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using IM_Analyzer.Analyzers.Skype;
 
-using QQUtility;
+using QQAnalyzer;
 
 namespace IM_Analyzer.Analyzers
 {

@@ -7,6 +7,6 @@ namespace QQAnalyzer.Friend_Sharp
     public class Sharp
     {
         [XmlElement("user")]
-        public List<QQAnalyzer.Friend> FriendList;
+        public List<global::QQAnalyzer.Friend> FriendList;
     }
 }
