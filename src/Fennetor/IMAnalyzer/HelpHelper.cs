@@ -296,5 +296,29 @@ namespace Fennetor.IMAnalyzer
         [DllImport("user32.dll")]
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static extern bool WinHelp(IntPtr hWndMain, string lpszHelp, uint uCommand, uint dwData);
+
+        /// <summary>
+        /// Shows help topic of a form.
+        /// </summary>
+        /// <param name="form">Form asking for help.</param>
+        /// <param name="topicId">Help topic html id.</param>
+        internal static void ShowHelp(Form form, int topicId)
+        {
+            WinHelp(form.Handle, Constants.HelpFileName, HELP_CONTEXT, (uint)topicId);
+        }
+
+        /// <summary>
+        /// Lets F1 on a form show its help topic.
+        /// </summary>
+        /// <param name="form">Form asking for help.</param>
+        /// <param name="topicId">Help topic html id.</param>
+        internal static void SetHelpTopic(Form form, int topicId)
+        {
+            form.HelpRequested += delegate(object sender, HelpEventArgs e)
+            {
+                ShowHelp(form, topicId);
+                e.Handled = true;
+            };
+        }
     }
 }
