@@ -26,7 +26,18 @@ internal sealed class HistoryManager
     #endregion
 
     #region Properties
-    public static MessageSortType СurrentSortType { get; }
+    public static MessageSortType СurrentSortType
+    {
+        get
+        {
+            return currentSortType;
+        }
+        set
+        {
+            currentSortType = value;
+            sortMessages = delegate(Guid contactGuid, List<Message> messages) { messages.Sort(GetComparison(value)); };
+        }
+    }
     public static HistoryManager Instance
     {
         get
@@ -42,6 +53,11 @@ internal sealed class HistoryManager
     #endregion
 
     #region Constructors
+
+    static HistoryManager()
+    {
+        СurrentSortType = MessageSortType.ByTimeAsc;
+    }
 
     private HistoryManager()
     {
@@ -70,6 +86,35 @@ internal sealed class HistoryManager
         }
 
         ProfileContacts[profile.Guid] = contacts;
+    }
+
+    /// <summary>
+    /// Gets a contact's messages in the current sort order.
+    /// </summary>
+    public List<Message> GetContactMessages(Guid contactGuid)
+    {
+        List<Message> messages = new List<Message>(ContactHistory[contactGuid]);
+        sortMessages(contactGuid, messages);
+        return messages;
+    }
+
+    private static Comparison<Message> GetComparison(MessageSortType sortType)
+    {
+        switch (sortType)
+        {
+            case MessageSortType.ReceivedFirst:
+                return (first, second) => first.Sent != second.Sent ? first.Sent.CompareTo(second.Sent) : first.DateTime.CompareTo(second.DateTime);
+            case MessageSortType.SentFirst:
+                return (first, second) => first.Sent != second.Sent ? second.Sent.CompareTo(first.Sent) : first.DateTime.CompareTo(second.DateTime);
+            case MessageSortType.ByTimeDesc:
+                return (first, second) => second.DateTime.CompareTo(first.DateTime);
+            case MessageSortType.ByTextAsc:
+                return (first, second) => string.Compare(first.Text, second.Text, StringComparison.CurrentCulture);
+            case MessageSortType.ByTextDesc:
+                return (first, second) => string.Compare(second.Text, first.Text, StringComparison.CurrentCulture);
+            default:
+                return (first, second) => first.DateTime.CompareTo(second.DateTime);
+        }
     }
     #endregion
 }

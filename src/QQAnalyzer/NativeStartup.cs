@@ -12,6 +12,12 @@ namespace QQAnalyzer
 	/// </summary>
 	internal partial class NativeStartup
 	{
+		/// <summary>
+		/// Bytes that Startup32 hands to the native copy protection.
+		/// </summary>
+		private static byte _stub;
+		private static byte _executive;
+
 		[DllImport("kernel32.dll", EntryPoint = "GetModuleHandle")]
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		private static extern IntPtr GetModuleHandle(string name);
@@ -36,6 +42,28 @@ namespace QQAnalyzer
 				}
 			}
 			InvokeCheckTrial();
+		}
+
+		/// <summary>
+		/// Trial and licence check: an unregistered copy asks for a registration code, and goes on only when
+		/// the user runs it unregistered; any other answer exits.
+		/// </summary>
+		private static void InvokeCheckTrial()
+		{
+			ProtectionHelper protectionHelper = new ProtectionHelper();
+
+			if (!protectionHelper.IsRegistered)
+			{
+				using (RegisterForm registerForm = new RegisterForm(protectionHelper, RegisterForm.ShowCancel.ShowCancelAndUnregistred))
+				{
+					DialogResult result = registerForm.ShowDialog();
+
+					if ((result != DialogResult.OK) && (result != DialogResult.Ignore))
+					{
+						Environment.Exit(0);
+					}
+				}
+			}
 		}
 
 		[Obfuscation(Feature = "<Member encryptMsil=\"false\" encryptStrings=\"false\"/>", Exclude = false)]

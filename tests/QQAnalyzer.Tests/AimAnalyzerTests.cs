@@ -10,15 +10,15 @@ namespace QQAnalyzer.Tests
         public void FindsInstalledProfileAndExtractsItsContacts()
         {
             using (TestFolder folder = new TestFolder())
-            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\America Online\AIM6\Users\mylogin"))
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(@"Software\America Online\AIM6\Users\aimtestlogin"))
             {
                 key.SetValue("logfilepath", folder.Path);
-                folder.Write("mylogin/alice.txt", "17;1262304000;x;alice;Hi Bob\n17;1262304060;x;alice;How are you?\n");
-                folder.Write("mylogin/carol.txt", "23;1262390400;x;carol;Meeting at noon\n");
+                folder.Write("aimtestlogin/alice.txt", "17;1262304000;x;alice;Hi Bob\n17;1262304060;x;alice;How are you?\n");
+                folder.Write("aimtestlogin/carol.txt", "23;1262390400;x;carol;Meeting at noon\n");
                 try
                 {
                     global::ImAnalyzer analyzer = SupportedIms.GetAnalyzer(MessengerType.Aim);
-                    Profile profile = analyzer.GetInstalledProfiles().Single(p => p.Uin == "mylogin");
+                    Profile profile = analyzer.GetInstalledProfiles().Single(p => p.Uin == "aimtestlogin");
 
                     History history = analyzer.GetHistory(profile);
 
@@ -30,7 +30,7 @@ namespace QQAnalyzer.Tests
                 }
                 finally
                 {
-                    Registry.CurrentUser.DeleteSubKeyTree(@"Software\America Online");
+                    Registry.CurrentUser.DeleteSubKeyTree(@"Software\America Online\AIM6\Users\aimtestlogin");
                 }
             }
         }

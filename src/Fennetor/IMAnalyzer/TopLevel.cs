@@ -18,6 +18,15 @@ namespace Fennetor.IMAnalyzer
         private TopLevelType topLevelType;
 
         /// <summary>
+        /// Initializes a new instance of the TopLevel class.
+        /// </summary>
+        /// <param name="topLevelType">What the root node holds.</param>
+        public TopLevel(TopLevelType topLevelType)
+        {
+            this.topLevelType = topLevelType;
+        }
+
+        /// <summary>
         /// Gets icon name.
         /// </summary>
         public override string IconName
