@@ -239,7 +239,9 @@ namespace QQAnalyzer
 			{
 				foreach (string s in Directory.GetDirectories(targetFolder))
 				{
-					yield return new ImsSearchResult(Path.GetFileNameWithoutExtension(s), targetFolder);
+					ImsSearchResult result = new ImsSearchResult(Path.GetFileNameWithoutExtension(s), targetFolder);
+					result.Profile.Config.Add(DigsbyAnalyzer.digsby, targetFolder);
+					yield return result;
 				}
 			}
 			else
