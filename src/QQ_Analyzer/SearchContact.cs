@@ -7,6 +7,13 @@ namespace QQ_Analyzer
 	{
 		private Contact referredContact;		
 
+		public SearchContact(Contact referredContact)
+			: base(referredContact.MessengerType, referredContact.Uin, referredContact.Id,
+				referredContact.FirstName, referredContact.LastName, referredContact.NickName)
+		{
+			this.referredContact = referredContact;
+		}
+
 		public Contact ReferredContact
 		{
 			get { return this.referredContact; }

@@ -19,9 +19,24 @@ namespace QQ_Analyzer
 		
 		private Dictionary<Guid, string> searchTaskLogFiles;
 
+		private SearchManager()
+		{
+			this.SearchSessionList = new Dictionary<Guid, SearchSession>();
+			this.FoundIms = new Dictionary<Guid, List<ImsSearchResult>>();
+			this.searchTaskLogFiles = new Dictionary<Guid, string>();
+		}
+
 		public static SearchManager Instance
 		{
-			get { return instance; }
+			get
+			{
+				if (instance == null)
+				{
+					instance = new SearchManager();
+				}
+
+				return instance;
+			}
 		}
 	}
 }

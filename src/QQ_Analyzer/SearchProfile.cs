@@ -7,6 +7,14 @@ namespace QQ_Analyzer
 	{
 		private Profile referredProfile;
 
+		public SearchProfile(Profile referredProfile)
+			: base(referredProfile.MessengerType)
+		{
+			this.referredProfile = referredProfile;
+			this.Uin = referredProfile.Uin;
+			this.NotFormattedUin = referredProfile.NotFormattedUin;
+		}
+
 		public Profile ReferredProfile
 		{
 			get { return this.referredProfile; }

@@ -27,12 +27,33 @@ namespace QQ_Analyzer
 
         private IEnumerable<KeyAbstraction> keyAbstractionsToSearchIn;
 
+        public SearchSession(SearchOptions searchOptions, IEnumerable<KeyAbstraction> keyAbstractionsToSearchIn)
+        {
+            this.SearchOptions = searchOptions;
+            this.StartedAt = DateTime.Now;
+            this.keyAbstractionsToSearchIn = keyAbstractionsToSearchIn;
+            this.profilesWithFoundMessages = new List<Profile>();
+        }
+
         public override string IconName
         {
             get
             {
                 return "search";
             }
+        }
+
+        public override MessengerType MessengerType
+        {
+            get { return MessengerType.IM; }
+        }
+
+        /// <summary>
+        /// A session holds profiles, as a messenger does.
+        /// </summary>
+        public override KeyAbstractionType KeyAbstractionType
+        {
+            get { return KeyAbstractionType.Messenger; }
         }
 
         public IEnumerable<KeyAbstraction> KeyAbstractionsToSearchIn
