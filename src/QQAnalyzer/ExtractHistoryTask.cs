@@ -54,7 +54,7 @@ namespace QQAnalyzer
 
 		public override bool IsTaskAllowed(KeyAbstraction keyAbstractionToCheck)
 		{
-			return keyAbstractionToCheck.KeyAbstractionType == KeyAbstractionType.Profile;
+			return (keyAbstractionToCheck.KeyAbstractionType == KeyAbstractionType.Profile) && !(keyAbstractionToCheck is SearchProfile);
 		}
 		#endregion
 	}

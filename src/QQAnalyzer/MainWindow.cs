@@ -68,10 +68,13 @@ namespace QQAnalyzer
 			this.menu = new MenuStrip();
 
 			ToolStripMenuItem file = this.AddMenu(this.menu.Items, "&File", Keys.None, null);
+			this.AddMenu(file.DropDownItems, "&Open profile...", Keys.Control | Keys.O, this.OpenProfile);
+			this.AddMenu(file.DropDownItems, "&Search IMs...", Keys.None, this.SearchIms);
 			this.AddMenu(file.DropDownItems, "E&xit", Keys.None, delegate { this.Close(); });
 
 			ToolStripMenuItem history = this.AddMenu(this.menu.Items, "&History", Keys.None, null);
 			this.AddMenu(history.DropDownItems, "&Extract history", Keys.F5, this.ExtractHistory);
+			this.AddMenu(history.DropDownItems, "Search &messages...", Keys.Control | Keys.F, this.SearchMessages);
 			this.AddMenu(history.DropDownItems, "&Sort and filter contacts...", Keys.None, this.SortFilterContacts);
 			this.menuMessageOrder = this.AddMenu(history.DropDownItems, "Message &order", Keys.None, null);
 			foreach (MessageSortType sortType in Enum.GetValues(typeof(MessageSortType)))
@@ -290,6 +293,55 @@ namespace QQAnalyzer
 			}
 		}
 
+		private void OpenProfile(object sender, EventArgs e)
+		{
+			using (OpenProfileForm openProfileForm = new OpenProfileForm(this))
+			{
+				if ((openProfileForm.ShowDialog(this) == DialogResult.OK) && (openProfileForm.SelectedProfile != null))
+				{
+					this.treeMessengers.SelectedNode = this.AddProfile(this.nodeFoundIms, openProfileForm.SelectedProfile);
+				}
+			}
+		}
+
+		private void SearchIms(object sender, EventArgs e)
+		{
+			using (SearchImsForm searchImsForm = new SearchImsForm())
+			{
+				if (searchImsForm.ShowDialog(this) == DialogResult.OK)
+				{
+					this.lblStatus.Text = "Searching IMs...";
+					TaskManager.Instance.RegisterTask(new SearchImsTask(searchImsForm.SearchImsOptions));
+				}
+			}
+		}
+
+		/// <summary>
+		/// Searches the messages of the extracted profile picked in the search form, or of all extracted profiles.
+		/// </summary>
+		private void SearchMessages(object sender, EventArgs e)
+		{
+			List<Profile> extractedProfiles = new List<Profile>();
+
+			foreach (IList<Profile> profiles in HistoryManager.Instance.AnalyzerProfiles.Values)
+			{
+				extractedProfiles.AddRange(profiles);
+			}
+
+			extractedProfiles.RemoveAll(profile => !HistoryManager.Instance.ProfileContacts.ContainsKey(profile.Guid));
+
+			using (SearchForm searchForm = new SearchForm(extractedProfiles))
+			{
+				if (searchForm.ShowDialog(this) == DialogResult.OK)
+				{
+					KeyAbstraction area = searchForm.KeyAbstractionToSearchAgainst;
+					this.lblStatus.Text = "Searching messages...";
+					TaskManager.Instance.RegisterTask(new SearchTask(
+						(area is Profile) ? new KeyAbstraction[] { area } : extractedProfiles, searchForm.SearchOptions));
+				}
+			}
+		}
+
 		private void SortFilterContacts(object sender, EventArgs e)
 		{
 			TreeNode profileNode = this.SelectedProfileNode;
@@ -378,12 +430,15 @@ namespace QQAnalyzer
 		}
 
 		/// <summary>
-		/// Shows what a task left: its error, or the contacts of an extracted profile.
+		/// Shows what a task left: its error, the contacts of an extracted profile, the profiles a search found,
+		/// or the messages a search found.
 		/// </summary>
 		private void OnTaskCompleted(object completedTask)
 		{
 			BaseTask task = completedTask as BaseTask;
 			ExtractHistoryTask extractHistoryTask = completedTask as ExtractHistoryTask;
+			SearchImsTask searchImsTask = completedTask as SearchImsTask;
+			SearchTask searchTask = completedTask as SearchTask;
 
 			this.lblStatus.Text = "Ready";
 			this.progressBar.Value = 0;
@@ -404,6 +459,34 @@ namespace QQAnalyzer
 				{
 					this.ShowContacts(profileNode);
 				}
+			}
+
+			if ((searchImsTask != null) && (searchImsTask.Error == null))
+			{
+				using (FoundImsForm foundImsForm = new FoundImsForm(SearchManager.Instance.FoundIms[searchImsTask.SearchGuid], searchImsTask.LogFile))
+				{
+					if (foundImsForm.ShowDialog(this) == DialogResult.OK)
+					{
+						foreach (Profile profile in foundImsForm.ProfilesToAdd)
+						{
+							this.AddProfile(this.nodeFoundIms, profile);
+						}
+					}
+				}
+			}
+
+			if ((searchTask != null) && (searchTask.Error == null))
+			{
+				SearchSession session = SearchManager.Instance.SearchSessionList[searchTask.SearchSessionGuid];
+				TreeNode sessionNode = this.AddNode(this.nodeSearchResults.Nodes,
+					string.Format("{0} \"{1}\" ({2:t})", session.SearchOptions.SearchType, session.SearchOptions.SearchString, session.StartedAt), session, null);
+
+				foreach (Profile profile in session.ProfilesWithFoundMessages)
+				{
+					this.ShowContacts(this.AddNode(sessionNode.Nodes, profile.Uin, profile, null));
+				}
+
+				this.treeMessengers.SelectedNode = sessionNode;
 			}
 		}
 		#endregion

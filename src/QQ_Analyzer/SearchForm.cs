@@ -64,7 +64,7 @@ namespace QQ_Analyzer
 			this.InitializeComponent();
 			HelpHelper.SetHelpTopic(this, HelpHelper.IDH_SEARCH_FORM);
 
-			this.topLevel = new TopLevel();
+			this.topLevel = new TopLevel(TopLevelType.InstalledIms);
 			TreeNode root = this.treeSearch.Nodes.Add(installedIms, "Installed IMs");
 			root.Tag = this.topLevel;
 
