@@ -1,5 +1,8 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
+using System.Data.SQLite;
+using System.IO;
 using System.Xml.Serialization;
 using System.Windows.Forms;
 
@@ -76,6 +79,43 @@ namespace QQAnalyzer
 				{
 					this.Progress(operationName, percents);
 				}
+			}
+		}
+
+		/// <summary>
+		/// Reads the rows of a statement on a SQLite database; its @uin takes the uin given.
+		/// </summary>
+		protected static IEnumerable<IDataRecord> ReadDatabase(string connectionString, string statement, string uin = null)
+		{
+			using (SQLiteConnection connection = new SQLiteConnection(connectionString))
+			using (SQLiteCommand command = new SQLiteCommand(statement, connection))
+			{
+				connection.Open();
+				command.Parameters.AddWithValue("@uin", uin);
+
+				using (SQLiteDataReader reader = command.ExecuteReader())
+				{
+					while (reader.Read())
+					{
+						yield return reader;
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Finds the files of the name in the folder and its subfolders: each is the profile of the uin
+		/// that names its folder, and its path is the profile's config under the file name.
+		/// </summary>
+		protected IEnumerable<ImsSearchResult> SearchProfileFiles(string folderToSearch, string fileName, IList<string> empirics)
+		{
+			foreach (string path in Directory.GetFiles(folderToSearch, fileName, SearchOption.AllDirectories))
+			{
+				Profile profile = new Profile(this.MessengerType);
+				profile.Uin = Path.GetFileName(Path.GetDirectoryName(path));
+				profile.Config.Add(fileName, path);
+
+				yield return new ImsSearchResult(profile, empirics, new string[0]);
 			}
 		}
 		#endregion
