@@ -11,7 +11,11 @@ internal static class SupportedIms
     {
         Messenger.Aim,
         Messenger.Digsby,
-        Messenger.Hello
+        Messenger.Hello,
+        Messenger.Virtus,
+        Messenger.QQ,
+        Messenger.QipInfium,
+        Messenger.IcqLite
     };
     #endregion
 
@@ -36,6 +40,14 @@ internal static class SupportedIms
                 return new DigsbyAnalyzer();
             case Messenger.Hello:
                 return new HelloAnalyzer();
+            case Messenger.Virtus:
+                return new VirtusAnalyzer();
+            case Messenger.QQ:
+                return new QQAnalyzer.QQAnalyzer();
+            case Messenger.QipInfium:
+                return new QipInfiumAnalyzer();
+            case Messenger.IcqLite:
+                return new Icq6LiteAnalyzer();
             default:
                 throw new ArgumentException(string.Format("Messenger {0} is not supported.", messenger));
         }

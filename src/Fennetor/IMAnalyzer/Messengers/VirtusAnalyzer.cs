@@ -2,11 +2,19 @@ namespace Fennetor.IMAnalyzer.Messengers
 {
     using System;
     using System.Collections.Generic;
+    using System.Data;
     using System.Data.SQLite;
+    using System.IO;
+    using System.Linq;
 
     /// <summary>
     /// Analyzer of Virtus history.
     /// </summary>
+    /// <remarks>
+    /// A profile is a userId of the history table of a Local Store\communicator_5_history.db in an application
+    /// data folder named after virtus or ru.rambler. messageDate is a Unix time stamp in seconds, direction is 1
+    /// for a message that the profile owner sent.
+    /// </remarks>
     internal sealed class VirtusAnalyzer : BaseAnalyzer
     {
         /// <summary>
@@ -108,5 +116,128 @@ namespace Fennetor.IMAnalyzer.Messengers
         /// Known profile dir subdir.
         /// </summary>
         private static readonly string empiricOne;
+
+        /// <summary>
+        /// Initializes static members of the VirtusAnalyzer class.
+        /// </summary>
+        static VirtusAnalyzer()
+        {
+            empiricOne = Path.Combine(localStore, history);
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the VirtusAnalyzer class.
+        /// </summary>
+        public VirtusAnalyzer()
+        {
+            selectMessages = string.Format(
+                "SELECT {0}, {1}, {2}, {3}, {4} FROM {5} WHERE {6} = @uin ORDER BY {7}",
+                contactId, senderFullName, message, messageDate, direction, historyTableName, userId, id);
+            selectMessagesCount = string.Format("SELECT COUNT(*) FROM {0} WHERE {1} = @uin", historyTableName, userId);
+            searchEmpirics = new List<string>(new string[] { virtus, ramblerString });
+        }
+
+        /// <summary>
+        /// Gets Virtus messenger type.
+        /// </summary>
+        public override MessengerType MessengerType
+        {
+            get { return MessengerType.Virtus; }
+        }
+
+        /// <summary>
+        /// Reads the messages of the profile's userId.
+        /// </summary>
+        public override History GetHistory(Profile profile)
+        {
+            string databasePath = (string)profile.Config[history];
+
+            if (!PathLooksLikeProfile(databasePath))
+            {
+                Logger.Instance().Warning(string.Format("Virtus database doesn't exist: {0}", databasePath));
+                return null;
+            }
+
+            History result = new History(profile.Uin);
+            string connectionString = string.Format(dbSignature, databasePath);
+            long count = ReadDatabase(connectionString, selectMessagesCount, profile.Uin).Select(row => Convert.ToInt64(row[0])).First();
+
+            foreach (IDataRecord row in ReadDatabase(connectionString, selectMessages, profile.Uin))
+            {
+                string contactUin = Convert.ToString(row[contactId]);
+                bool sent = Convert.ToInt32(row[direction]) == 1;
+                Contact contact = result.GetContactByUin(contactUin);
+
+                if (contact == null)
+                {
+                    contact = new Contact(MessengerType, contactUin, contactUin, string.Empty, contactUin);
+                    result.Contacts.Add(contact);
+                }
+
+                if (!sent)
+                {
+                    contact.NickName = Convert.ToString(row[senderFullName]);
+                }
+
+                contact.Messages.Add(new Message(
+                    contactUin, profile.Uin, sent, ConvertUnixTimeStampToDateTime(Convert.ToInt64(row[messageDate])), Convert.ToString(row[message]), false));
+                ReportProgress("Reading Virtus history", (int)(result.AllMessagesCount * 100 / count));
+            }
+
+            return result;
+        }
+
+        /// <summary>
+        /// Finds profiles in Virtus databases of application data folder.
+        /// </summary>
+        public override IEnumerable<Profile> GetInstalledProfiles()
+        {
+            return Directory.GetDirectories(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData))
+                .Where(folder => searchEmpirics.Exists(empiric => Path.GetFileName(folder).Contains(empiric)))
+                .SelectMany(folder => SearchProfiles(folder))
+                .Select(found => found.Profile);
+        }
+
+        /// <summary>
+        /// Finds profiles in Virtus databases of the folder and its subfolders.
+        /// </summary>
+        public override IEnumerable<ImsSearchResult> SearchProfiles(string folderToSearch)
+        {
+            foreach (string databasePath in Directory.GetFiles(folderToSearch, history, SearchOption.AllDirectories))
+            {
+                foreach (IDataRecord row in ReadDatabase(string.Format(dbSignature, databasePath), string.Format("SELECT DISTINCT {0} FROM {1}", userId, historyTableName)))
+                {
+                    Profile profile = new Profile(MessengerType);
+                    profile.Uin = Convert.ToString(row[0]);
+                    profile.Config.Add(history, databasePath);
+
+                    yield return new ImsSearchResult(profile, new string[] { empiricOne }, new string[0]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Virtus profile is a database file.
+        /// </summary>
+        public override bool ProfileIsFolder()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Checks that the path is a database file.
+        /// </summary>
+        public override bool PathLooksLikeProfile(string profilePath)
+        {
+            return File.Exists(profilePath) && Path.GetExtension(profilePath) == dbExtension;
+        }
+
+        /// <summary>
+        /// Gets Virtus database extension.
+        /// </summary>
+        public override string ProfileExtension()
+        {
+            return dbExtension;
+        }
     }
 }
