@@ -11,7 +11,8 @@ internal static class SupportedIms
     {
         Messenger.Aim,
         Messenger.Digsby,
-        Messenger.Hello
+        Messenger.Hello,
+        Messenger.Icq4_5
     };
     #endregion
 
@@ -36,6 +37,8 @@ internal static class SupportedIms
                 return new DigsbyAnalyzer();
             case Messenger.Hello:
                 return new HelloAnalyzer();
+            case Messenger.Icq4_5:
+                return new Icq4_5Analyzer();
             default:
                 throw new ArgumentException(string.Format("Messenger {0} is not supported.", messenger));
         }
