@@ -12,7 +12,8 @@ internal static class SupportedIms
         Messenger.Aim,
         Messenger.Digsby,
         Messenger.Hello,
-        Messenger.Icq4_5
+        Messenger.Icq4_5,
+        Messenger.Icq6
     };
     #endregion
 
@@ -39,6 +40,8 @@ internal static class SupportedIms
                 return new HelloAnalyzer();
             case Messenger.Icq4_5:
                 return new Icq4_5Analyzer();
+            case Messenger.Icq6:
+                return new Icq6Analyzer();
             default:
                 throw new ArgumentException(string.Format("Messenger {0} is not supported.", messenger));
         }
