@@ -13,7 +13,8 @@ internal static class SupportedIms
         Messenger.Digsby,
         Messenger.Hello,
         Messenger.Icq4_5,
-        Messenger.Icq6
+        Messenger.Icq6,
+        Messenger.SkypeChatSyncAnalyzer
     };
     #endregion
 
@@ -42,6 +43,8 @@ internal static class SupportedIms
                 return new Icq4_5Analyzer();
             case Messenger.Icq6:
                 return new Icq6Analyzer();
+            case Messenger.SkypeChatSyncAnalyzer:
+                return new SkypeChatSyncAnalyzer();
             default:
                 throw new ArgumentException(string.Format("Messenger {0} is not supported.", messenger));
         }
