@@ -11,7 +11,8 @@ using QQAnalyzer;
 using IM_Analyzer.Analyzers;
 
 /// <summary>
-/// Analyzer of ICQ Lite 4 and ICQ 5: each folder under ICQLite\HistoryDB is a profile, named by its uin.
+/// Analyzer of ICQ Lite 4 and ICQ 5: each folder under ICQLite\HistoryDB, below the folder that the App Paths
+/// key's Path (HKEY_LOCAL_MACHINE) names, that holds a contacts file is a profile, named by its uin.
 /// </summary>
 /// <remarks>
 /// A profile folder holds .fb contacts files, one contact a line as "uin=nick", and one .xml history
