@@ -15,7 +15,10 @@ internal static class SupportedIms
         Messenger.Virtus,
         Messenger.QQ,
         Messenger.QipInfium,
-        Messenger.IcqLite
+        Messenger.IcqLite,
+        Messenger.Icq4_5,
+        Messenger.Icq6,
+        Messenger.SkypeChatSyncAnalyzer
     };
     #endregion
 
@@ -48,6 +51,12 @@ internal static class SupportedIms
                 return new QipInfiumAnalyzer();
             case Messenger.IcqLite:
                 return new Icq6LiteAnalyzer();
+            case Messenger.Icq4_5:
+                return new Icq4_5Analyzer();
+            case Messenger.Icq6:
+                return new Icq6Analyzer();
+            case Messenger.SkypeChatSyncAnalyzer:
+                return new SkypeChatSyncAnalyzer();
             default:
                 throw new ArgumentException(string.Format("Messenger {0} is not supported.", messenger));
         }
