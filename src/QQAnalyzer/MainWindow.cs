@@ -43,7 +43,7 @@ namespace QQAnalyzer
 			};
 			TaskManager.Instance.Progress += this.taskProgress;
 			TaskManager.Instance.TaskCompleted += this.taskCompleted;
-			this.FormClosed += delegate
+			this.Disposed += delegate
 			{
 				TaskManager.Instance.Progress -= this.taskProgress;
 				TaskManager.Instance.TaskCompleted -= this.taskCompleted;
