@@ -11,7 +11,9 @@ internal static class SupportedIms
     {
         Messenger.Aim,
         Messenger.Digsby,
-        Messenger.Hello
+        Messenger.Hello,
+        Messenger.Pidgin,
+        Messenger.Qip
     };
     #endregion
 
@@ -36,6 +38,10 @@ internal static class SupportedIms
                 return new DigsbyAnalyzer();
             case Messenger.Hello:
                 return new HelloAnalyzer();
+            case Messenger.Pidgin:
+                return new PidginAnalyzer();
+            case Messenger.Qip:
+                return new QipAnalyzer();
             default:
                 throw new ArgumentException(string.Format("Messenger {0} is not supported.", messenger));
         }
