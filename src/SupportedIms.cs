@@ -13,7 +13,9 @@ internal static class SupportedIms
         Messenger.Digsby,
         Messenger.Hello,
         Messenger.Pidgin,
-        Messenger.Qip
+        Messenger.Qip,
+        Messenger.Trillian,
+        Messenger.Sim
     };
     #endregion
 
@@ -42,6 +44,10 @@ internal static class SupportedIms
                 return new PidginAnalyzer();
             case Messenger.Qip:
                 return new QipAnalyzer();
+            case Messenger.Trillian:
+                return new TrillianAnalyzer();
+            case Messenger.Sim:
+                return new SimAnalyzer();
             default:
                 throw new ArgumentException(string.Format("Messenger {0} is not supported.", messenger));
         }

@@ -2,13 +2,23 @@ namespace Fennetor.IMAnalyzer.Messengers
 {
     using System;
     using System.Collections.Generic;
+    using System.IO;
     using System.Text.RegularExpressions;
+    using System.Xml;
     using System.Xml.XPath;
     using Microsoft.Win32;
 
     /// <summary>
     /// Analyzer of trillian history.
     /// </summary>
+    /// <remarks>
+    /// The users folder lies under application data and under the install folder (the folder of the
+    /// uninstall command); in it, "default" and each folder with a hexadecimal name is a profile folder.
+    /// Each protocol of a profile folder with a logs\PROTOCOL\Query folder is a profile, named by the
+    /// name= line of its .ini file in the profile folder. Each Query\*.xml file is the history with the
+    /// contact that names it: message elements whose time is in seconds since 1970 (UTC). Buddies.xml
+    /// in the profile folder gives each buddy's id in its name attribute and its nick as its text.
+    /// </remarks>
     internal sealed class TrillianAnalyzer : BaseAnalyzer
     {
         /// <summary>
@@ -195,6 +205,202 @@ namespace Fennetor.IMAnalyzer.Messengers
         /// Default profiles locations.
         /// </summary>
         private readonly List<string> searchEmpirics;
+
+        /// <summary>
+        /// Protocol subdirs with their settings files.
+        /// </summary>
+        private static readonly string[,] protocols =
+        {
+            { aimSubDir, aimIniFile }, { facebookSubDir, facebookIniFile }, { googleSubDir, googleIniFile },
+            { icqSubDir, icqIniFile }, { msnSubDir, msnIniFile }, { mySpaceSubDir, mySpaceIniFile },
+            { skypeSubDir, skypeIniFile }, { twitterSubDir, twitterIniFile }, { yahooSubDir, yahooIniFile }
+        };
+
+        /// <summary>
+        /// Initializes a new instance of the TrillianAnalyzer class.
+        /// </summary>
+        public TrillianAnalyzer()
+        {
+            historyFileMask = "*." + historyFileExtension;
+            empiricOne = logsSubDir;
+            empiricTwo = defaultSubDir;
+            searchEmpirics = new List<string>(new string[] { empiricOne, empiricTwo });
+        }
+
+        /// <summary>
+        /// Gets type of messenger.
+        /// </summary>
+        public override MessengerType MessengerType
+        {
+            get { return MessengerType.Trillian; }
+        }
+
+        /// <summary>
+        /// Extracts history of the profile's protocol.
+        /// </summary>
+        /// <param name="profile">Profile to extract history of.</param>
+        /// <returns>History with a contact for each history file.</returns>
+        public override History GetHistory(Profile profile)
+        {
+            History history = new History(profile.Uin);
+            Dictionary<string, string> nicks = new Dictionary<string, string>();
+            string buddiesFile = (string)profile.Config[contactFileName];
+
+            if (File.Exists(buddiesFile))
+            {
+                foreach (XPathNavigator buddy in new XPathDocument(buddiesFile).CreateNavigator().Select(buddyXPath))
+                {
+                    nicks[buddy.GetAttribute(nameKey, string.Empty)] = buddy.Value;
+                }
+            }
+
+            foreach (string historyFile in Directory.GetFiles((string)profile.Config[historySubDir], historyFileMask))
+            {
+                string id = Path.GetFileNameWithoutExtension(historyFile);
+                string nick;
+                Contact contact = new Contact(MessengerType, id, nicks.TryGetValue(id, out nick) ? nick : id, string.Empty, id);
+
+                using (XmlReader reader = XmlReader.Create(historyFile, new XmlReaderSettings { ConformanceLevel = ConformanceLevel.Fragment }))
+                {
+                    while (reader.ReadToFollowing(messageNode))
+                    {
+                        string type = reader.GetAttribute(Attribute.Type);
+
+                        if ((type == Direction.Incoming) || (type == Direction.Outgoing))
+                        {
+                            contact.Messages.Add(new Message(
+                                reader.GetAttribute(Attribute.From),
+                                profile.Uin,
+                                type == Direction.Outgoing,
+                                ConvertUnixTimeStampToDateTime(long.Parse(reader.GetAttribute(Attribute.Time))),
+                                reader.GetAttribute(Attribute.Text),
+                                false));
+                        }
+                    }
+                }
+
+                history.Contacts.Add(contact);
+            }
+
+            Logger.Instance().Info(string.Format(
+                "Have been extracted {0} messages for profile {1}.", history.AllMessagesCount, profile.NotFormattedUin));
+
+            return history;
+        }
+
+        /// <summary>
+        /// Finds profiles in the users folders under application data and the install folder.
+        /// </summary>
+        /// <returns>Found profiles.</returns>
+        public override IEnumerable<Profile> GetInstalledProfiles()
+        {
+            List<string> usersFolders = new List<string>();
+            usersFolders.Add(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), profilesAppDataSubdir));
+
+            RegistryKey uninstallKey = Registry.LocalMachine.OpenSubKey(uninstallKeyBranch);
+            string uninstallCommand = (uninstallKey != null) ? uninstallKey.GetValue(uninstallKeyName) as string : null;
+
+            if (!string.IsNullOrEmpty(uninstallCommand))
+            {
+                usersFolders.Add(Path.Combine(Path.GetDirectoryName(uninstallCommand.Trim('"')), profilesSubDir));
+            }
+
+            foreach (string usersFolder in usersFolders.FindAll(Directory.Exists))
+            {
+                foreach (ImsSearchResult result in SearchProfiles(usersFolder))
+                {
+                    yield return result.Profile;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Finds profiles in the profile folders that hold a logs folder.
+        /// </summary>
+        /// <param name="folderToSearch">Folder to search in.</param>
+        /// <returns>Found profiles.</returns>
+        public override IEnumerable<ImsSearchResult> SearchProfiles(string folderToSearch)
+        {
+            foreach (string logsFolder in Directory.GetDirectories(folderToSearch, logsSubDir, SearchOption.AllDirectories))
+            {
+                foreach (Profile profile in GetProtocolProfiles(Path.GetDirectoryName(logsFolder)))
+                {
+                    yield return new ImsSearchResult(profile, searchEmpirics, new string[0]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Gets a value indicating whether profile is a folder.
+        /// </summary>
+        /// <returns>Always true.</returns>
+        public override bool ProfileIsFolder()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Checks whether the path is a profile folder with logs.
+        /// </summary>
+        /// <param name="profilePath">Path to check.</param>
+        /// <returns>True if the path looks like profile.</returns>
+        public override bool PathLooksLikeProfile(string profilePath)
+        {
+            return Directory.Exists(Path.Combine(profilePath, logsSubDir));
+        }
+
+        /// <summary>
+        /// Makes a profile for each protocol with history in a profile folder.
+        /// </summary>
+        /// <param name="profileFolder">Profile folder, "default" or hexadecimal named.</param>
+        /// <returns>Profiles of the folder.</returns>
+        private IEnumerable<Profile> GetProtocolProfiles(string profileFolder)
+        {
+            string folderName = Path.GetFileName(profileFolder);
+
+            if ((folderName == defaultSubDir) || hexRegex.IsMatch(folderName))
+            {
+                for (int index = 0; index < protocols.GetLength(0); index++)
+                {
+                    string queryFolder = Path.Combine(profileFolder, logsSubDir, protocols[index, 0], historySubDir);
+
+                    if (Directory.Exists(queryFolder))
+                    {
+                        Profile profile = new Profile(MessengerType);
+                        profile.Uin = ReadName(Path.Combine(profileFolder, protocols[index, 1])) ?? protocols[index, 0];
+                        profile.Config.Add(historySubDir, queryFolder);
+                        profile.Config.Add(contactFileName, Path.Combine(profileFolder, contactFileName));
+
+                        Logger.Instance().Trace(string.Format("Found profile {0} in folder {1}", profile.Uin, queryFolder));
+
+                        yield return profile;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Reads user name from a protocol settings file.
+        /// </summary>
+        /// <param name="iniFile">Settings file.</param>
+        /// <returns>User name or null.</returns>
+        private static string ReadName(string iniFile)
+        {
+            if (File.Exists(iniFile))
+            {
+                foreach (string line in File.ReadAllLines(iniFile))
+                {
+                    string[] pair = line.Split(new char[] { configSeparator }, 2);
+
+                    if ((pair.Length == 2) && (pair[0].Trim() == nameKey))
+                    {
+                        return pair[1].Trim();
+                    }
+                }
+            }
+
+            return null;
+        }
 
         /// <summary>
         /// Attribute names of history XML records.
