@@ -124,7 +124,7 @@ namespace QQAnalyzer
                 RegistryKey uninstallKey = Registry.LocalMachine.OpenSubKey(keyBranch);
                 string uninstallCommand = (uninstallKey != null) ? uninstallKey.GetValue(QipAnalyzer.uninstallKeyName) as string : null;
 
-                if (!string.IsNullOrEmpty(uninstallCommand))
+                if (!string.IsNullOrEmpty(uninstallCommand) && Directory.Exists(Path.GetDirectoryName(uninstallCommand.Trim('"'))))
                 {
                     foreach (ImsSearchResult result in this.SearchProfiles(Path.GetDirectoryName(uninstallCommand.Trim('"'))))
                     {

@@ -98,9 +98,9 @@ namespace QQ_Analyzer
             RegistryKey uninstallKey = Registry.LocalMachine.OpenSubKey(SimAnalyzer.uninstallRegistryBranch);
             string uninstallCommand = (uninstallKey != null) ? uninstallKey.GetValue(SimAnalyzer.uninstallKeyName) as string : null;
 
-            if (string.IsNullOrEmpty(uninstallCommand))
+            if (string.IsNullOrEmpty(uninstallCommand) || !Directory.Exists(Path.GetDirectoryName(uninstallCommand.Trim('"'))))
             {
-                Logger.Instance().Info(string.Format("No uninstall command under {0}.", SimAnalyzer.uninstallRegistryBranch));
+                Logger.Instance().Info(string.Format("No install folder found under {0}.", SimAnalyzer.uninstallRegistryBranch));
 
                 return new Profile[0];
             }
