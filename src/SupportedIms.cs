@@ -18,7 +18,11 @@ internal static class SupportedIms
         Messenger.IcqLite,
         Messenger.Icq4_5,
         Messenger.Icq6,
-        Messenger.SkypeChatSyncAnalyzer
+        Messenger.SkypeChatSyncAnalyzer,
+        Messenger.Pidgin,
+        Messenger.Qip,
+        Messenger.Trillian,
+        Messenger.Sim
     };
     #endregion
 
@@ -57,6 +61,14 @@ internal static class SupportedIms
                 return new Icq6Analyzer();
             case Messenger.SkypeChatSyncAnalyzer:
                 return new SkypeChatSyncAnalyzer();
+            case Messenger.Pidgin:
+                return new PidginAnalyzer();
+            case Messenger.Qip:
+                return new QipAnalyzer();
+            case Messenger.Trillian:
+                return new TrillianAnalyzer();
+            case Messenger.Sim:
+                return new SimAnalyzer();
             default:
                 throw new ArgumentException(string.Format("Messenger {0} is not supported.", messenger));
         }
