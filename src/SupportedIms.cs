@@ -11,7 +11,11 @@ internal static class SupportedIms
     {
         Messenger.Aim,
         Messenger.Digsby,
-        Messenger.Hello
+        Messenger.Hello,
+        Messenger.IcqOld,
+        Messenger.Icq2003b,
+        Messenger.AndRq,
+        Messenger.Yahoo
     };
     #endregion
 
@@ -36,6 +40,14 @@ internal static class SupportedIms
                 return new DigsbyAnalyzer();
             case Messenger.Hello:
                 return new HelloAnalyzer();
+            case Messenger.IcqOld:
+                return new OldIcqAnalyzer();
+            case Messenger.Icq2003b:
+                return new Icq2003bAnalyzer();
+            case Messenger.AndRq:
+                return new AndRqAnalyzer();
+            case Messenger.Yahoo:
+                return new YahooAnalyzer();
             default:
                 throw new ArgumentException(string.Format("Messenger {0} is not supported.", messenger));
         }

@@ -123,7 +123,7 @@ namespace QQAnalyzer
 				} while (true);
 
 				string historyFilePath = (string)profile.Config[AndRqAnalyzer.contactListFile];
-				historyFilePath = historyFilePath.Remove(historyFilePath.LastIndexOf(@"\"));
+				historyFilePath = historyFilePath.Remove(historyFilePath.LastIndexOf(Path.DirectorySeparatorChar));
 				historyFilePath = string.Format(@"{0}\{1}\{2}", historyFilePath, AndRqAnalyzer.historySubdir, "4.msg");
 
 				AndRqAnalyzer.OpenAndRqHistoryFile(userId, historyFilePath);
@@ -144,9 +144,7 @@ namespace QQAnalyzer
 
 						if (contact != null)
 						{
-							DateTimeFormatInfo dtfi = new DateTimeFormatInfo();
-							dtfi.FullDateTimePattern = "dd.MM.yyyy H:mm:ss";
-							DateTime transDate = Convert.ToDateTime(DateTime.Now, dtfi);
+							DateTime transDate = this.ConvertUnixTimeStampToDateTime(transTickCount);
 							contact.Messages.Add(new Message(
 								contact.Uin,
 								received,
@@ -319,7 +317,7 @@ namespace QQAnalyzer
 								Logger.Instance().Warning("Used language settings could be incorrect.");
 
 								string dirHist = historyPath
-									+ string.Format("\\V6_{0}{1}\\1", 
+									+ string.Format("/V6_{0}{1}/1", 
 										andrqSubKey.GetValue("VersionMinor"), 
 										andrqSubKey.GetValue("VersionRevision"));
 

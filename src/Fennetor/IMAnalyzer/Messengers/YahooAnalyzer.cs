@@ -1,5 +1,11 @@
+/*
+ * Yahoo keeps a folder for each profile, Profiles\<profile>, under the messenger's folder, with
+ * Archive\Messages\<contact>\*.dat files of messages that the native library reads. The default
+ * locations are the messenger's folder under Program Files and its Windows 7 copy in VirtualStore.
+ */
 namespace Fennetor.IMAnalyzer.Messengers
 {
+    using System;
     using System.Collections.Generic;
     using System.IO;
     using System.Runtime.CompilerServices;
@@ -50,6 +56,148 @@ namespace Fennetor.IMAnalyzer.Messengers
         /// Default profiles locations.
         /// </summary>
         private readonly List<string> searchEmpirics = new List<string>();
+
+        /// <summary>
+        /// Initializes a new instance of the YahooAnalyzer class.
+        /// </summary>
+        public YahooAnalyzer()
+        {
+            string messengerDir = @"Yahoo!\Messenger";
+
+            searchEmpirics.Add(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ProgramFiles), messengerDir));
+            searchEmpirics.Add(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), @"VirtualStore\Program Files\" + messengerDir));
+        }
+
+        /// <summary>
+        /// Gets messenger type.
+        /// </summary>
+        public override MessengerType MessengerType
+        {
+            get { return MessengerType.Yahoo; }
+        }
+
+        /// <summary>
+        /// Extracts history of a profile, one contact a folder of message files.
+        /// </summary>
+        /// <param name="profile">Yahoo profile.</param>
+        /// <returns>History, or null if the profile has no messages folder.</returns>
+        public override History GetHistory(Profile profile)
+        {
+            string profileDir = (string)profile.Config[profileDirName];
+
+            if (!PathLooksLikeProfile(profileDir))
+            {
+                Logger.Instance().Warning(string.Format("Folder {0} holds no Yahoo history.", profileDir));
+
+                return null;
+            }
+
+            History history = new History(profile.Uin);
+            int extractorId = ExtractYahoo(profileDir, profile.Uin);
+            bool sent;
+            int time;
+            string text;
+
+            foreach (string contactDir in Directory.GetDirectories(Path.Combine(profileDir, Path.Combine(archiveDirName, messagesDirName))))
+            {
+                string contactName = Path.GetFileName(contactDir);
+                Contact contact = new Contact(MessengerType, contactName, contactName, string.Empty, profile.Uin + "_" + contactName);
+
+                foreach (string historyFile in Directory.GetFiles(contactDir, "*." + yahooHistoryFileExtension))
+                {
+                    if (OpenYahooHistoryFile(extractorId, historyFile))
+                    {
+                        while (GetNextYahooMessage(extractorId, out sent, out time, out text) && !HistoryEndReached(extractorId))
+                        {
+                            contact.Messages.Add(new Message(contactName, profile.Uin, sent, ConvertUnixTimeStampToDateTime(time), text, false));
+                        }
+
+                        FlushHistoryEndFlag(extractorId);
+                    }
+                }
+
+                history.Contacts.Add(contact);
+            }
+
+            Logger.Instance().Info(string.Format("Have been extracted {0} messages for profile {1}.", history.AllMessagesCount, profile.NotFormattedUin));
+
+            return history;
+        }
+
+        /// <summary>
+        /// Finds profiles in the default locations.
+        /// </summary>
+        /// <returns>Profiles found.</returns>
+        public override IEnumerable<Profile> GetInstalledProfiles()
+        {
+            foreach (string location in searchEmpirics)
+            {
+                string profilesDir = Path.Combine(location, profileDirName);
+
+                if (Directory.Exists(profilesDir))
+                {
+                    foreach (string profileDir in Directory.GetDirectories(profilesDir))
+                    {
+                        if (PathLooksLikeProfile(profileDir))
+                        {
+                            yield return CreateProfile(profileDir);
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Finds profiles by their Archive\Messages folders.
+        /// </summary>
+        /// <param name="folderToSearch">Folder to search in.</param>
+        /// <returns>Profiles found.</returns>
+        public override IEnumerable<ImsSearchResult> SearchProfiles(string folderToSearch)
+        {
+            foreach (string archiveDir in Directory.GetDirectories(folderToSearch, archiveDirName, SearchOption.AllDirectories))
+            {
+                string profileDir = Path.GetDirectoryName(archiveDir);
+
+                if (PathLooksLikeProfile(profileDir))
+                {
+                    yield return new ImsSearchResult(CreateProfile(profileDir), yahooDirKnownKeys, new string[0]);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Returns a value indicating whether a folder holds Archive\Messages.
+        /// </summary>
+        /// <param name="profilePath">Profile folder.</param>
+        /// <returns>True if it does.</returns>
+        public override bool PathLooksLikeProfile(string profilePath)
+        {
+            return Directory.Exists(Path.Combine(profilePath ?? string.Empty, Path.Combine(archiveDirName, messagesDirName)));
+        }
+
+        /// <summary>
+        /// Returns true: a Yahoo profile is a folder.
+        /// </summary>
+        /// <returns>True.</returns>
+        public override bool ProfileIsFolder()
+        {
+            return true;
+        }
+
+        /// <summary>
+        /// Makes the profile of a profile folder, named after it.
+        /// </summary>
+        /// <param name="profileDir">Profile folder.</param>
+        /// <returns>The profile.</returns>
+        private Profile CreateProfile(string profileDir)
+        {
+            Profile profile = new Profile(MessengerType);
+            profile.Uin = Path.GetFileName(profileDir);
+            profile.Config.Add(profileDirName, profileDir);
+            Logger.Instance().Trace(string.Format("Found profile {0} in folder {1}", profile.Uin, profileDir));
+
+            return profile;
+        }
 
         /// <summary>
         /// Extracts history from old yahoo profile.
