@@ -22,7 +22,11 @@ internal static class SupportedIms
         Messenger.Pidgin,
         Messenger.Qip,
         Messenger.Trillian,
-        Messenger.Sim
+        Messenger.Sim,
+        Messenger.IcqOld,
+        Messenger.Icq2003b,
+        Messenger.AndRq,
+        Messenger.Yahoo
     };
     #endregion
 
@@ -69,6 +73,14 @@ internal static class SupportedIms
                 return new TrillianAnalyzer();
             case Messenger.Sim:
                 return new SimAnalyzer();
+            case Messenger.IcqOld:
+                return new OldIcqAnalyzer();
+            case Messenger.Icq2003b:
+                return new Icq2003bAnalyzer();
+            case Messenger.AndRq:
+                return new AndRqAnalyzer();
+            case Messenger.Yahoo:
+                return new YahooAnalyzer();
             default:
                 throw new ArgumentException(string.Format("Messenger {0} is not supported.", messenger));
         }
