@@ -57,7 +57,11 @@ namespace QQAnalyzer
 		#region string DisplayName
 		public string DisplayName
 		{
-			get { return null; }
+			get
+			{
+				string name = string.IsNullOrEmpty(this.nickName) ? (this.FirstName + " " + this.LastName).Trim() : this.nickName;
+				return name.Length > 0 ? name : Contact.NotInListDisplayName;
+			}
 		}
 		#endregion
 

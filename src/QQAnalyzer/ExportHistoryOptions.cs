@@ -7,7 +7,7 @@ namespace QQAnalyzer
 	/// </summary>
 	public sealed class ExportHistoryOptions
 	{
-		private TimePeriodOptions timePeriodOptions = null;
+		private Fennetor.IMAnalyzer.TimePeriodOptions timePeriodOptions = null;
 		private ChosenContactsOptions chosenContactsOptions = null;
 		private Encoding targetEncoding = null;
 		private TargetFormat targetFormat = TargetFormat.Xml;
@@ -32,13 +32,27 @@ namespace QQAnalyzer
 			this.timeFormat = exportHistoryForm.ExportHistoryOptions.timeFormat;
 		} 
 
+		internal ExportHistoryOptions(Fennetor.IMAnalyzer.TimePeriodOptions timePeriodOptions, ChosenContactsOptions chosenContactsOptions, Encoding targetEncoding, TargetFormat targetFormat, HistoryGenerationType historyGenerationType, string targetFolder, bool openFileAfterGeneration, bool sortAscending, int hoursToAdd, string timeFormat)
+		{
+			this.timePeriodOptions = timePeriodOptions;
+			this.chosenContactsOptions = chosenContactsOptions;
+			this.targetEncoding = targetEncoding;
+			this.targetFormat = targetFormat;
+			this.historyGenerationType = historyGenerationType;
+			this.targetFolder = targetFolder;
+			this.openFileAfterGeneration = openFileAfterGeneration;
+			this.sortAscending = sortAscending;
+			this.hoursToAdd = hoursToAdd;
+			this.timeFormat = timeFormat;
+		}
+
 		#region Properties...
 		public ChosenContactsOptions ChosenContactsOptions
 		{
 			get { return this.chosenContactsOptions; }
 		}
 
-		public TimePeriodOptions TimePeriodOptions
+		public Fennetor.IMAnalyzer.TimePeriodOptions TimePeriodOptions
 		{
 			get { return this.timePeriodOptions; }
 			set { this.timePeriodOptions = value; }

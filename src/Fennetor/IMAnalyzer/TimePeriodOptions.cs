@@ -30,6 +30,19 @@ namespace Fennetor.IMAnalyzer
         private DateTime to;
 
         /// <summary>
+        /// Initializes a new instance of the TimePeriodOptions class.
+        /// </summary>
+        /// <param name="timePeriod">Time period defined.</param>
+        /// <param name="from">Start time.</param>
+        /// <param name="to">End time.</param>
+        public TimePeriodOptions(TimePeriod timePeriod, DateTime from, DateTime to)
+        {
+            this.timePeriod = timePeriod;
+            this.from = from;
+            this.to = to;
+        }
+
+        /// <summary>
         /// Gets the time period defined.
         /// </summary>
         public TimePeriod TimePeriod
