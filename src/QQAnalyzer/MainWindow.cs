@@ -70,6 +70,7 @@ namespace QQAnalyzer
 			ToolStripMenuItem file = this.AddMenu(this.menu.Items, "&File", Keys.None, null);
 			this.AddMenu(file.DropDownItems, "&Open profile...", Keys.Control | Keys.O, this.OpenProfile);
 			this.AddMenu(file.DropDownItems, "&Search IMs...", Keys.None, this.SearchIms);
+			this.AddMenu(file.DropDownItems, "&Export...", Keys.Control | Keys.E, this.ExportHistory);
 			this.AddMenu(file.DropDownItems, "E&xit", Keys.None, delegate { this.Close(); });
 
 			ToolStripMenuItem history = this.AddMenu(this.menu.Items, "&History", Keys.None, null);
@@ -339,6 +340,50 @@ namespace QQAnalyzer
 					TaskManager.Instance.RegisterTask(new SearchTask(
 						(area is Profile) ? new KeyAbstraction[] { area } : extractedProfiles, searchForm.SearchOptions));
 				}
+			}
+		}
+
+		/// <summary>
+		/// Exports the extracted profiles of the selected node: a profile, a contact's profile, or the profiles under a messenger.
+		/// </summary>
+		private void ExportHistory(object sender, EventArgs e)
+		{
+			TreeNode node = this.SelectedProfileNode ?? this.treeMessengers.SelectedNode;
+			List<KeyAbstraction> profiles = new List<KeyAbstraction>();
+
+			this.CollectExtractedProfiles(node, profiles);
+
+			if (profiles.Count == 0)
+			{
+				this.lblStatus.Text = "Select an extracted profile to export its history.";
+				return;
+			}
+
+			using (ExportHistoryForm exportHistoryForm = new ExportHistoryForm(profiles))
+			{
+				if (exportHistoryForm.ShowDialog(this) == DialogResult.OK)
+				{
+					this.lblStatus.Text = "Exporting history...";
+					TaskManager.Instance.RegisterTask(new ExportHistoryTask(profiles, exportHistoryForm.ExportHistoryOptions));
+				}
+			}
+		}
+
+		private void CollectExtractedProfiles(TreeNode node, List<KeyAbstraction> profiles)
+		{
+			if (node == null)
+			{
+				return;
+			}
+
+			if ((node.Tag is Profile) && HistoryManager.Instance.ProfileContacts.ContainsKey(((Profile)node.Tag).Guid))
+			{
+				profiles.Add((Profile)node.Tag);
+			}
+
+			foreach (TreeNode child in node.Nodes)
+			{
+				this.CollectExtractedProfiles(child, profiles);
 			}
 		}
 

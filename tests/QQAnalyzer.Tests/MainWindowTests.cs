@@ -142,12 +142,14 @@ namespace QQAnalyzer.Tests
         }
 
         [Fact]
-        public void AboutRegisterAndAFailedTaskShowTheirDialogs()
+        public void HelpAboutRegisterAndAFailedTaskShowTheirDialogs()
         {
             using (TestFolder folder = new TestFolder())
             using (MainWindow window = new MainWindow())
             {
                 window.Show();
+                Menu(window, "H&elp", "&Help").PerformClick();
+
                 string registeredTo = null;
                 FormFields.WhenShown<AboutForm>(form =>
                 {

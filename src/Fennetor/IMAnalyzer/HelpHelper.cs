@@ -308,16 +308,20 @@ namespace Fennetor.IMAnalyzer
         }
 
         /// <summary>
-        /// Lets F1 on a form show its help topic.
+        /// Lets F1 anywhere on a form show its help topic (the form sees the key first).
         /// </summary>
         /// <param name="form">Form asking for help.</param>
         /// <param name="topicId">Help topic html id.</param>
         internal static void SetHelpTopic(Form form, int topicId)
         {
-            form.HelpRequested += delegate(object sender, HelpEventArgs e)
+            form.KeyPreview = true;
+            form.KeyDown += delegate(object sender, KeyEventArgs e)
             {
-                ShowHelp(form, topicId);
-                e.Handled = true;
+                if (e.KeyCode == Keys.F1)
+                {
+                    ShowHelp(form, topicId);
+                    e.SuppressKeyPress = true;
+                }
             };
         }
     }
