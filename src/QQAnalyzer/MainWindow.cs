@@ -531,6 +531,7 @@ namespace QQAnalyzer
 					this.ShowContacts(this.AddNode(sessionNode.Nodes, profile.Uin, profile, null));
 				}
 
+				sessionNode.Expand();
 				this.treeMessengers.SelectedNode = sessionNode;
 			}
 		}
