@@ -41,7 +41,8 @@ namespace QQAnalyzer.Tests
             Registry.CurrentUser.DeleteSubKeyTree(AimKey);
             window.Show();
             TreeView tree = FormFields.Get<TreeView>(window, "treeMessengers");
-            TreeNode node = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(messenger => messenger.Text == "Aim").Nodes[0];
+            TreeNode node = tree.Nodes[0].Nodes.Cast<TreeNode>().Single(messenger => messenger.Text == "Aim")
+                .Nodes.Cast<TreeNode>().Single(profile => profile.Text == "windowlogin");
             tree.SelectedNode = node;
             Menu(window, "&History", "&Extract history").PerformClick();
             FormFields.WaitFor(() => node.Nodes.Count == 2);
@@ -69,7 +70,6 @@ namespace QQAnalyzer.Tests
                 {
                     Assert.Equal(SupportedIms.Messengers.Select(messenger => messenger.ToString()),
                         profileNode.TreeView.Nodes[0].Nodes.Cast<TreeNode>().Select(node => node.Text));
-                    Assert.Equal("windowlogin", profileNode.Text);
                 }
             }
         }
