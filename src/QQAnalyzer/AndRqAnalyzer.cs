@@ -15,6 +15,7 @@ namespace QQAnalyzer
 		private const string historySubdir = @"history";
 		private const string contactListFile = "contact.list.txt";
 		private const string nicksFile = "db";
+		private const string historyFile = "4.msg";
 		#endregion
 
 		#region Externs...
@@ -122,11 +123,7 @@ namespace QQAnalyzer
 					}
 				} while (true);
 
-				string historyFilePath = (string)profile.Config[AndRqAnalyzer.contactListFile];
-				historyFilePath = historyFilePath.Remove(historyFilePath.LastIndexOf(Path.DirectorySeparatorChar));
-				historyFilePath = string.Format(@"{0}\{1}\{2}", historyFilePath, AndRqAnalyzer.historySubdir, "4.msg");
-
-				AndRqAnalyzer.OpenAndRqHistoryFile(userId, historyFilePath);
+				AndRqAnalyzer.OpenAndRqHistoryFile(userId, (string)profile.Config[AndRqAnalyzer.historyFile]);
 
 				do
 				{
@@ -214,7 +211,7 @@ namespace QQAnalyzer
 					Int32 subEndIndex = andrqDirUninstallCommand.IndexOf(' ');
 					string uninstallPath = null;
 
-					if (subEndIndex == 0 || (subEndIndex - subStratIndex) >= andrqDirUninstallCommand.Length)
+					if (subEndIndex == -1 || (subEndIndex - subStratIndex) >= andrqDirUninstallCommand.Length)
 					{
 						uninstallPath = andrqDirUninstallCommand.Substring(subStratIndex - 1);
 					}
@@ -298,7 +295,8 @@ namespace QQAnalyzer
 												profile.Config.Add(AndRqAnalyzer.contactListFile, contatcListFile);
 												profile.Config.Add(AndRqAnalyzer.nicksFile, nicksFile);
 												profile.Config.Add(AndRqAnalyzer.andRqUninstallKeyName, andrqDirUninstallCommand.Substring(
-													subStratIndex + 1, subEndIndex - subStratIndex - 1));
+													subStratIndex + 1, (subEndIndex == -1 ? andrqDirUninstallCommand.Length : subEndIndex) - subStratIndex - 1));
+												profile.Config.Add(AndRqAnalyzer.historyFile, filePath);
 
 												Logger.Instance().Trace(string.Format("Found profile {0} with configuration:", profile.Uin));
 												Logger.Instance().Trace(string.Format("AndRqAnalyzer.contactListFile = {0}", profile.Config[AndRqAnalyzer.contactListFile]));
@@ -341,7 +339,8 @@ namespace QQAnalyzer
 											profile.Config.Add(AndRqAnalyzer.contactListFile, contatcListFile);
 											profile.Config.Add(AndRqAnalyzer.nicksFile, nicksFile);
 											profile.Config.Add(AndRqAnalyzer.andRqUninstallKeyName, andrqDirUninstallCommand.Substring(
-												subStratIndex + 1, subEndIndex - subStratIndex - 1));
+												subStratIndex + 1, (subEndIndex == -1 ? andrqDirUninstallCommand.Length : subEndIndex) - subStratIndex - 1));
+											profile.Config.Add(AndRqAnalyzer.historyFile, filePath);
 
 											yield return profile;
 										}

@@ -88,21 +88,26 @@ namespace QQAnalyzer.Tests
             using (TestFolder folder = new TestFolder())
             using (RegistryKey key = Registry.LocalMachine.CreateSubKey(keyName))
             {
-                // Of "C:\X\uninst.exe /S" the analyzer takes the folder "C:\X" from the current folder
+                // Of "C:\X\uninst.exe" the analyzer takes the folder "C:\X" from the current folder
                 // (Mono has no drive C:) and the uninstaller "\X\uninst.exe" from the root.
                 Environment.CurrentDirectory = folder.Path;
-                key.SetValue("UninstallString", "C:" + folder.Path.Replace('/', '\\') + @"\uninst.exe /S");
+                key.SetValue("UninstallString", "C:" + folder.Path.Replace('/', '\\') + @"\uninst.exe");
                 key.SetValue("VersionMinor", 1);
                 key.SetValue("VersionRevision", 2);
                 folder.Write("uninst.exe", string.Empty);
                 string history = "C:" + folder.Path + "/history/";
                 folder.Write(history + "contact.list.txt", Contacts);
                 folder.Write(history + "db", string.Empty);
-                folder.Write(history + "V6_12/1/id/123456/history/4.msg", string.Empty);
-                folder.Write(history + "history/4.msg", AliceMessages + BobMessages);
+                folder.Write(history + "V6_12/1/id/123456/history/4.msg", AliceMessages + BobMessages);
+                folder.Write(history + "V6_12/1/id/654321/history/4.msg", "M\t222\t1\t1262390400\t0\t1\tOther profile\n");
                 try
                 {
-                    AssertHistory(Extract(MessengerType.AndRq, "123456"), "111", "222");
+                    global::ImAnalyzer analyzer = SupportedIms.GetAnalyzer(MessengerType.AndRq);
+                    var histories = analyzer.GetInstalledProfiles().ToDictionary(p => p.Uin, analyzer.GetHistory);
+
+                    AssertHistory(histories["123456"], "111", "222");
+                    Assert.Equal("Other profile", histories["654321"].GetContactByUin("222").Messages.Single().Text);
+                    Assert.Empty(histories["654321"].GetContactByUin("111").Messages);
                 }
                 finally
                 {
