@@ -38,8 +38,10 @@ namespace QQAnalyzer
 		{
 			History result = new History(profile.Uin);
 			Contact contact = null;
+			string[] fileNames = Directory.GetFiles((string)profile.Config[HelloAnalyzer.chatLogFolder], this.chatFileSearchMask);
+			Array.Sort(fileNames, StringComparer.Ordinal);
 
-			foreach (string fileName in Directory.GetFiles((string)profile.Config[HelloAnalyzer.chatLogFolder], this.chatFileSearchMask))
+			foreach (string fileName in fileNames)
 			{
 				string baseFileName = Path.GetFileName(fileName);
 				string[] tokens = baseFileName.Split('.');
@@ -100,7 +102,9 @@ namespace QQAnalyzer
 			{
 				string nick = Path.GetFileNameWithoutExtension(fileName);
 
-				yield return new ImsSearchResult(nick);
+				ImsSearchResult result = new ImsSearchResult(nick);
+				result.Profile.Config.Add(HelloAnalyzer.chatLogFolder, Path.GetDirectoryName(fileName));
+				yield return result;
 			}
 		}
 		#endregion

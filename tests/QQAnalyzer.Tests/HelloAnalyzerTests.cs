@@ -29,7 +29,7 @@ namespace QQAnalyzer.Tests
         }
 
         [Fact]
-        public void DecryptsChatLogsOfInstalledProfile()
+        public void DecryptsChatLogsOfInstalledProfileAndOfProfileOpenedByHand()
         {
             using (TestFolder folder = new TestFolder())
             {
@@ -40,14 +40,19 @@ namespace QQAnalyzer.Tests
                 WriteChatLog(folder, "bob", "102", "<conversation>"
                     + "<message timestamp=\"2010-01-03 09:00:00\" received=\"true\"><msgcontent>Photo?</msgcontent></message>"
                     + "</conversation>");
+                WriteChatLog(folder, "alice", "103", "<conversation>"
+                    + "<message timestamp=\"2010-01-04 08:00:00\" received=\"true\"><msgcontent>Again</msgcontent></message>"
+                    + "</conversation>");
                 global::ImAnalyzer analyzer = SupportedIms.GetAnalyzer(MessengerType.Hello);
 
                 History history = analyzer.GetHistory(analyzer.GetInstalledProfiles().Single());
+                History opened = analyzer.GetHistory(analyzer.SearchProfiles(Path.Combine(folder.Path, "Google/Hello/db/chatlog")).First().Profile);
 
                 Contact alice = history.GetContactByUin("alice");
-                Assert.Equal(new[] { "Hi", "Hello Alice" }, alice.Messages.Select(m => m.Text));
-                Assert.Equal(new[] { false, true }, alice.Messages.Select(m => m.Sent));
+                Assert.Equal(new[] { "Hi", "Hello Alice", "Again" }, alice.Messages.Select(m => m.Text));
+                Assert.Equal(new[] { false, true, false }, alice.Messages.Select(m => m.Sent));
                 Assert.Equal("Photo?", history.GetContactByUin("bob").Messages.Single().Text);
+                Assert.Equal(history.Contacts.Values.Select(c => c.Uin + c.Messages.Count), opened.Contacts.Values.Select(c => c.Uin + c.Messages.Count));
             }
         }
     }
