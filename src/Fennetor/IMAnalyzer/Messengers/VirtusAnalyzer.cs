@@ -192,7 +192,15 @@ namespace Fennetor.IMAnalyzer.Messengers
         /// </summary>
         public override IEnumerable<Profile> GetInstalledProfiles()
         {
-            return Directory.GetDirectories(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData))
+            string applicationData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
+
+            if (!Directory.Exists(applicationData))
+            {
+                Logger.Instance().Warning(string.Format("Folder doesn't exist: {0}", applicationData));
+                return Enumerable.Empty<Profile>();
+            }
+
+            return Directory.GetDirectories(applicationData)
                 .Where(folder => searchEmpirics.Exists(empiric => Path.GetFileName(folder).Contains(empiric)))
                 .SelectMany(folder => SearchProfiles(folder))
                 .Select(found => found.Profile);
