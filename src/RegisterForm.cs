@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.Windows.Forms;
 
@@ -59,7 +58,7 @@ internal sealed class RegisterForm : Form
         this.btExit = new Button { Location = new Point(320, 184) };
         this.btCopyHardwareID.Click += delegate { Clipboard.SetText(this.tbHardwareID.Text); };
         this.btTakeFromClipboard.Click += delegate { this.tbRegistrationCode.Text = Clipboard.GetText(); };
-        this.linkLblNoRegistration.LinkClicked += delegate { Process.Start(Constants.CompanySite); };
+        this.linkLblNoRegistration.LinkClicked += delegate { ShellHelper.Open(this, Constants.CompanySite, Constants.CompanySite); };
         this.btOK.Click += new EventHandler(this.btOK_Click);
         this.Controls.AddRange(new Control[] { this.lblHardware, this.tbHardwareID, this.btCopyHardwareID, this.lblPasteCode,
             this.tbRegistrationCode, this.btTakeFromClipboard, this.linkLblNoRegistration, this.btOK, this.btRunUnregistered, this.btExit });

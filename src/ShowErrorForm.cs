@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -59,8 +58,8 @@ internal sealed class ShowErrorForm : Form
         this.btSave.Click += new EventHandler(this.btSave_Click);
         this.btSend.Click += delegate
         {
-            Process.Start(string.Format("mailto:{0}?subject={1}&body={2}", Constants.CompanySupportMail,
-                Uri.EscapeDataString(ProductConstants.ProductName + " error"), Uri.EscapeDataString(this.errorMessage)));
+            ShellHelper.Open(this, string.Format("mailto:{0}?subject={1}&body={2}", Constants.CompanySupportMail,
+                Uri.EscapeDataString(ProductConstants.ProductName + " error"), Uri.EscapeDataString(this.errorMessage)), Constants.CompanySupportMail);
         };
         this.btExit.Click += delegate
         {

@@ -1,7 +1,6 @@
 namespace Fennetor.IMAnalyzer
 {
     using System;
-    using System.Diagnostics;
     using System.Drawing;
     using System.Security.Cryptography;
     using System.Security.Cryptography.X509Certificates;
@@ -90,7 +89,7 @@ namespace Fennetor.IMAnalyzer
             lblCopyrightWarning = new Label { Text = "This program is protected by copyright law and international treaties.", Location = new Point(12, 184), Size = new Size(336, 32) };
             btOK = new Button { Text = "OK", DialogResult = DialogResult.OK, Location = new Point(273, 222) };
             gbRegistration.Controls.AddRange(new Control[] { lblRegisteredTo, lblLicenseType });
-            linkLabel1.LinkClicked += delegate { Process.Start(Constants.CompanySite); };
+            linkLabel1.LinkClicked += delegate { ShellHelper.Open(this, Constants.CompanySite, Constants.CompanySite); };
             Controls.AddRange(new Control[] { lblProductName, lblBuildNumber, linkLabel1, gbRegistration, lblCopyright, lblCopyrightWarning, btOK });
             Text = "About " + ProductConstants.ProductName;
             ClientSize = new Size(360, 256);

@@ -2,7 +2,6 @@ namespace Fennetor.IMAnalyzer
 {
     using System;
     using System.Collections.Generic;
-    using System.Diagnostics;
     using System.Drawing;
     using System.Linq;
     using System.Windows.Forms;
@@ -131,7 +130,7 @@ namespace Fennetor.IMAnalyzer
         /// </summary>
         private void BtViewSearchLogClick(object sender, EventArgs e)
         {
-            Process.Start(logFile);
+            ShellHelper.Open(this, logFile, logFile);
         }
 
         /// <summary>
