@@ -126,7 +126,7 @@ internal sealed class Icq2003bAnalyzer : BaseAnalyzer
         {
             if (this.PathLooksLikeProfile(folder))
             {
-                yield return this.CreateProfile(folder);
+                yield return this.CreateProfile(historySubdirName, folder);
             }
         }
     }
@@ -141,7 +141,7 @@ internal sealed class Icq2003bAnalyzer : BaseAnalyzer
             {
                 bool inHistoryFolder = string.Equals(Path.GetFileName(Path.GetDirectoryName(folder)), historySubdirName, StringComparison.OrdinalIgnoreCase);
 
-                yield return new ImsSearchResult(this.CreateProfile(folder), inHistoryFolder ? this.searchEmpirics : this.searchEmpirics.GetRange(0, 2), new string[0]);
+                yield return new ImsSearchResult(this.CreateProfile(historySubdirName, folder), inHistoryFolder ? this.searchEmpirics : this.searchEmpirics.GetRange(0, 2), new string[0]);
             }
         }
     }
@@ -161,19 +161,6 @@ internal sealed class Icq2003bAnalyzer : BaseAnalyzer
     public override bool ProfileIsFolder()
     {
         return true;
-    }
-    #endregion
-
-    #region Inner logic
-
-    private Profile CreateProfile(string folder)
-    {
-        Profile profile = new Profile(this.MessengerType);
-        profile.Uin = Path.GetFileName(folder);
-        profile.Config.Add(historySubdirName, folder);
-        Logger.Instance().Trace(string.Format("Found profile {0} in folder {1}", profile.Uin, folder));
-
-        return profile;
     }
     #endregion
 }

@@ -157,7 +157,7 @@ internal sealed class Icq4_5Analyzer : BaseAnalyzer
             {
                 if (this.PathLooksLikeProfile(profileFolder))
                 {
-                    yield return this.CreateProfile(profileFolder);
+                    yield return this.CreateProfile(Icq4_5Analyzer.historySubDirectory, profileFolder);
                 }
             }
         }
@@ -173,7 +173,7 @@ internal sealed class Icq4_5Analyzer : BaseAnalyzer
         {
             if (this.PathLooksLikeProfile(folder))
             {
-                yield return new ImsSearchResult(this.CreateProfile(folder), this.searchEmpirics, new string[0]);
+                yield return new ImsSearchResult(this.CreateProfile(Icq4_5Analyzer.historySubDirectory, folder), this.searchEmpirics, new string[0]);
             }
         }
     }
@@ -189,17 +189,6 @@ internal sealed class Icq4_5Analyzer : BaseAnalyzer
     public override bool PathLooksLikeProfile(string profilePath)
     {
         return Directory.Exists(profilePath) && (Directory.GetFiles(profilePath, this.empiricThree).Length > 0);
-    }
-
-    private Profile CreateProfile(string profileFolder)
-    {
-        Profile profile = new Profile(this.MessengerType);
-        profile.Uin = Path.GetFileName(profileFolder);
-        profile.Config.Add(Icq4_5Analyzer.historySubDirectory, profileFolder);
-
-        Logger.Instance().Trace(string.Format("Found profile {0} in folder {1}", profile.Uin, profileFolder));
-
-        return profile;
     }
     #endregion
 }

@@ -104,6 +104,20 @@ namespace QQAnalyzer
 		}
 
 		/// <summary>
+		/// Makes the profile of a profile folder, named after it; its Config keeps the folder under configKey.
+		/// </summary>
+		protected Profile CreateProfile(string configKey, string profileFolder)
+		{
+			Profile profile = new Profile(this.MessengerType);
+			profile.Uin = Path.GetFileName(profileFolder);
+			profile.Config.Add(configKey, profileFolder);
+
+			Logger.Instance().Trace(string.Format("Found profile {0} in folder {1}", profile.Uin, profileFolder));
+
+			return profile;
+		}
+
+		/// <summary>
 		/// Finds the files of the name in the folder and its subfolders: each is the profile of the uin
 		/// that names its folder, and its path is the profile's config under the file name.
 		/// </summary>

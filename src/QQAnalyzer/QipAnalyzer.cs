@@ -144,7 +144,7 @@ namespace QQAnalyzer
 
                 if (string.Equals(Path.GetFileName(Path.GetDirectoryName(profileFolder)), QipAnalyzer.profilesSubDir, StringComparison.OrdinalIgnoreCase))
                 {
-                    yield return new ImsSearchResult(this.CreateProfile(profileFolder), this.searchEmpirics, new string[0]);
+                    yield return new ImsSearchResult(this.CreateProfile(QipAnalyzer.profilesSubDir, profileFolder), this.searchEmpirics, new string[0]);
                 }
             }
         }
@@ -168,17 +168,6 @@ namespace QQAnalyzer
         #endregion
 
         #region Inner logic...
-        private Profile CreateProfile(string profileFolder)
-        {
-            Profile profile = new Profile(this.MessengerType);
-            profile.Uin = Path.GetFileName(profileFolder);
-            profile.Config.Add(QipAnalyzer.profilesSubDir, profileFolder);
-
-            Logger.Instance().Trace(string.Format("Found profile {0} in folder {1}", profile.Uin, profileFolder));
-
-            return profile;
-        }
-
         private void ReadHistoryFile(string historyFile, string profileUin, History history)
         {
             string contactUin = Path.GetFileNameWithoutExtension(historyFile);

@@ -108,7 +108,7 @@ namespace QQAnalyzer
             return profilesFolders.Where(Directory.Exists)
                 .SelectMany(Directory.GetDirectories)
                 .Where(this.PathLooksLikeProfile)
-                .Select(this.CreateProfile);
+                .Select(profileFolder => this.CreateProfile(QipInfiumAnalyzer.profilesSubDir, profileFolder));
         }
         #endregion
 
@@ -118,7 +118,7 @@ namespace QQAnalyzer
             return Directory.GetDirectories(folderToSearch, QipInfiumAnalyzer.historySubDir, SearchOption.AllDirectories)
                 .Select(Path.GetDirectoryName)
                 .Where(this.PathLooksLikeProfile)
-                .Select(profileFolder => new ImsSearchResult(this.CreateProfile(profileFolder), this.searchEmpirics, new string[0]));
+                .Select(profileFolder => new ImsSearchResult(this.CreateProfile(QipInfiumAnalyzer.profilesSubDir, profileFolder), this.searchEmpirics, new string[0]));
         }
         #endregion
 
@@ -144,17 +144,6 @@ namespace QQAnalyzer
             return Directory.Exists(historyFolder) && Directory.GetFiles(historyFolder, this.historyFileMask).Length > 0;
         }
         #endregion
-        #endregion
-
-        #region Inner logic...
-        private Profile CreateProfile(string profileFolder)
-        {
-            Profile profile = new Profile(this.MessengerType);
-            profile.Uin = Path.GetFileName(profileFolder);
-            profile.Config.Add(QipInfiumAnalyzer.profilesSubDir, profileFolder);
-
-            return profile;
-        }
         #endregion
     }
 }

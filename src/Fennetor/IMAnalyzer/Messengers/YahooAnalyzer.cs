@@ -140,7 +140,7 @@ namespace Fennetor.IMAnalyzer.Messengers
                     {
                         if (PathLooksLikeProfile(profileDir))
                         {
-                            yield return CreateProfile(profileDir);
+                            yield return CreateProfile(profileDirName, profileDir);
                         }
                     }
                 }
@@ -160,7 +160,7 @@ namespace Fennetor.IMAnalyzer.Messengers
 
                 if (PathLooksLikeProfile(profileDir))
                 {
-                    yield return new ImsSearchResult(CreateProfile(profileDir), yahooDirKnownKeys, new string[0]);
+                    yield return new ImsSearchResult(CreateProfile(profileDirName, profileDir), yahooDirKnownKeys, new string[0]);
                 }
             }
         }
@@ -182,21 +182,6 @@ namespace Fennetor.IMAnalyzer.Messengers
         public override bool ProfileIsFolder()
         {
             return true;
-        }
-
-        /// <summary>
-        /// Makes the profile of a profile folder, named after it.
-        /// </summary>
-        /// <param name="profileDir">Profile folder.</param>
-        /// <returns>The profile.</returns>
-        private Profile CreateProfile(string profileDir)
-        {
-            Profile profile = new Profile(MessengerType);
-            profile.Uin = Path.GetFileName(profileDir);
-            profile.Config.Add(profileDirName, profileDir);
-            Logger.Instance().Trace(string.Format("Found profile {0} in folder {1}", profile.Uin, profileDir));
-
-            return profile;
         }
 
         /// <summary>
