@@ -26,7 +26,7 @@ internal sealed class HistoryManager
     #endregion
 
     #region Properties
-    public static MessageSortType СurrentSortType
+    public static MessageSortType CurrentSortType
     {
         get
         {
@@ -56,7 +56,7 @@ internal sealed class HistoryManager
 
     static HistoryManager()
     {
-        СurrentSortType = MessageSortType.ByTimeAsc;
+        CurrentSortType = MessageSortType.ByTimeAsc;
     }
 
     private HistoryManager()

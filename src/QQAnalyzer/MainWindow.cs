@@ -82,7 +82,7 @@ namespace QQAnalyzer
 			{
 				ToolStripMenuItem item = this.AddMenu(this.menuMessageOrder.DropDownItems, sortType.ToString(), Keys.None, this.ChangeMessageOrder);
 				item.Tag = sortType;
-				item.Checked = sortType == HistoryManager.СurrentSortType;
+				item.Checked = sortType == HistoryManager.CurrentSortType;
 			}
 
 			ToolStripMenuItem bookmarks = this.AddMenu(this.menu.Items, "&Bookmarks", Keys.None, null);
@@ -411,7 +411,7 @@ namespace QQAnalyzer
 
 		private void ChangeMessageOrder(object sender, EventArgs e)
 		{
-			HistoryManager.СurrentSortType = (MessageSortType)((ToolStripMenuItem)sender).Tag;
+			HistoryManager.CurrentSortType = (MessageSortType)((ToolStripMenuItem)sender).Tag;
 
 			foreach (ToolStripMenuItem item in this.menuMessageOrder.DropDownItems)
 			{

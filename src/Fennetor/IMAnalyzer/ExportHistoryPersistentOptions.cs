@@ -11,7 +11,7 @@ namespace Fennetor.IMAnalyzer
         /// Contacts selection options.
         /// </summary>
         [XmlIgnore]
-        public ChosenContactsOptions СhosenContactsOptions;
+        public ChosenContactsOptions ChosenContactsOptions;
 
         /// <summary>
         /// Time period for history export.
