@@ -7,7 +7,7 @@ namespace QQAnalyzer
 {
 	/// <summary>
 	/// Main window: the tree of messengers, their profiles and contacts, the messages of the selected
-	/// contact, the menu of every job, and a status bar that follows the running task.
+	/// contact, the menu of every command, and a status bar that follows the running task.
 	/// </summary>
 	internal sealed class MainWindow : Form
 	{
