@@ -16,13 +16,13 @@ internal sealed class ShowErrorForm : Form
     private Button btSave;
 
     private string errorMessage;
-    private ErrorType isRecoverable;
+    private ErrorType errorType;
 
     private string fatalError;
     private string recoverableError;
 
     private string fatalButtonText;
-    private string recoverabloButtonText;
+    private string recoverableButtonText;
 
     #region Constructors
     /// <summary>
@@ -30,7 +30,7 @@ internal sealed class ShowErrorForm : Form
     /// </summary>
     public ShowErrorForm(Exception exception, ErrorType errorType)
     {
-        this.isRecoverable = errorType;
+        this.errorType = errorType;
         this.errorMessage = exception.ToString();
         RecoverableException recoverableException = exception as RecoverableException;
 
@@ -43,7 +43,7 @@ internal sealed class ShowErrorForm : Form
         this.fatalError = "Sorry, an error has occurred and the program has to close.";
         this.recoverableError = "Sorry, an error has occurred. The program can go on.";
         this.fatalButtonText = "Exit";
-        this.recoverabloButtonText = "Continue";
+        this.recoverableButtonText = "Continue";
         this.lblSorry = new Label { Location = new Point(12, 12), Size = new Size(456, 36) };
         this.lblSorry.Text = (errorType == ErrorType.Fatal ? this.fatalError : this.recoverableError) + Environment.NewLine + exception.Message;
         this.btDetails = new Button { Text = "Details", Location = new Point(12, 56) };
@@ -51,7 +51,7 @@ internal sealed class ShowErrorForm : Form
         this.btSave = new Button { Text = "Save...", Location = new Point(174, 56) };
         this.btSend = new Button { Text = "Send", Location = new Point(255, 56) };
         this.btExit = new Button { Location = new Point(393, 56) };
-        this.btExit.Text = errorType == ErrorType.Fatal ? this.fatalButtonText : this.recoverabloButtonText;
+        this.btExit.Text = errorType == ErrorType.Fatal ? this.fatalButtonText : this.recoverableButtonText;
         this.tbExceptionText = new TextBox { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, Text = this.errorMessage, Location = new Point(12, 90), Size = new Size(456, 200) };
         this.btDetails.Click += delegate { this.ShowDetails(this.detailsCollapsed); };
         this.btCopyToClipboard.Click += delegate { Clipboard.SetText(this.errorMessage); };
@@ -65,7 +65,7 @@ internal sealed class ShowErrorForm : Form
         {
             this.Close();
 
-            if (this.isRecoverable == ErrorType.Fatal)
+            if (this.errorType == ErrorType.Fatal)
             {
                 Application.Exit();
             }
