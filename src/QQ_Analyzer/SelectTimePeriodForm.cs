@@ -43,7 +43,7 @@ namespace QQ_Analyzer
 		{
 			this.InitializeComponent();
 			HelpHelper.SetHelpTopic(this, HelpHelper.IDH_SELECT_TIME_PERIOD_FORM);
-			this.periodButtons[timePeriodOptions == null ? 0 : (int)timePeriodOptions.TimePeriod].Checked = true;
+			this.periodButtons[timePeriodOptions == null ? (int)TimePeriod.AllHistory : (int)timePeriodOptions.TimePeriod].Checked = true;
 
 			if (timePeriodOptions != null && timePeriodOptions.TimePeriod == TimePeriod.SelectedDates)
 			{
