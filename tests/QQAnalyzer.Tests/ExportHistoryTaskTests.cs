@@ -169,7 +169,7 @@ namespace QQAnalyzer.Tests
             using (ExportHistoryForm form = new ExportHistoryForm(new List<KeyAbstraction> { AddHistory() }))
             {
                 form.Show();
-                ((Button)form.AcceptButton).PerformClick();
+                form.AcceptButton.PerformClick();
                 ExportHistoryOptions options = form.ExportHistoryOptions;
 
                 Assert.Equal(DialogResult.OK, form.DialogResult);
