@@ -68,7 +68,7 @@ namespace QQAnalyzer
 
                             if (messageMatch.Success)
                             {
-                                string messageId = messageMatch.Groups["contactId"].Value;
+                                string contactId = messageMatch.Groups["contactId"].Value;
                                 DateTime dateTime = this.ConvertUnixTimeStampToDateTime(Convert.ToInt64(messageMatch.Groups["time"].Value));
                                 string uid = messageMatch.Groups["contactUid"].Value;
                                 string selfUid = messageMatch.Groups["selfUid"].Value;
@@ -78,18 +78,18 @@ namespace QQAnalyzer
                                 {
                                     if (firstAccessToFile)
                                     {
-                                        Profile.unknownUin = messageId;
-                                        contactIdOld = messageId;
-                                        contact = new Contact(profile.MessengerType, selfUid, messageId, string.Empty, string.Concat(selfUid, "_", messageId));
+                                        Profile.unknownUin = contactId;
+                                        contactIdOld = contactId;
+                                        contact = new Contact(profile.MessengerType, selfUid, contactId, string.Empty, string.Concat(selfUid, "_", contactId));
                                         contact.Messages.Add(new Message(selfUid, profile.Uin, false, dateTime, messageText, false));
                                         history.Contacts.Add(contact);
                                         firstAccessToFile = false;
                                     }
-                                    else if (contactIdOld != messageId)
+                                    else if (contactIdOld != contactId)
                                     {
-                                        Profile.unknownUin = messageId;
-                                        contactIdOld = messageId;
-                                        contact = new Contact(profile.MessengerType, selfUid, messageId, string.Empty, string.Concat(selfUid, "_", messageId));
+                                        Profile.unknownUin = contactId;
+                                        contactIdOld = contactId;
+                                        contact = new Contact(profile.MessengerType, selfUid, contactId, string.Empty, string.Concat(selfUid, "_", contactId));
                                         contact.Messages.Add(new Message(selfUid, profile.Uin, false, dateTime, messageText, false));
                                         history.Contacts.Add(contact);
                                     }
