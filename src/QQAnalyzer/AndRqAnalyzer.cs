@@ -128,13 +128,13 @@ namespace QQAnalyzer
 				do
 				{
 					UInt32 nextMessageContatcUin;
-					bool received;
+					bool sent;
 					Int32 transTickCount;
 					String messageText;
 					bool deleted;
 					Int32 messageType;
 
-					if (AndRqAnalyzer.GetNextMessage(userId, out nextMessageContatcUin, out received, out transTickCount, out messageText, out deleted, out messageType)
+					if (AndRqAnalyzer.GetNextMessage(userId, out nextMessageContatcUin, out sent, out transTickCount, out messageText, out deleted, out messageType)
 						&& !AndRqAnalyzer.HistoryEndReached(userId))
 	                {
 						Contact contact = history.GetContactByUin(nextMessageContatcUin.ToString());
@@ -144,20 +144,20 @@ namespace QQAnalyzer
 							DateTime transDate = this.ConvertUnixTimeStampToDateTime(transTickCount);
 							contact.Messages.Add(new Message(
 								contact.Uin,
-								received,
+								sent,
 								transDate,
 								messageText,
 								deleted));
 
 							Logger.Instance().Info(string.Format(
 								"Export message to UIN {0}, at {1}, text, type {2}, deleted {3}", 
-								nextMessageContatcUin, transDate, received, deleted));
+								nextMessageContatcUin, transDate, sent, deleted));
 						}
 						else
 						{
 							Logger.Instance().Warning(string.Format(
 								"No contatc found for message to UIN {0}, at {1}, text length {2}, type {3}, deleted {4}", 
-								nextMessageContatcUin, transTickCount, messageText.Length, received, deleted));
+								nextMessageContatcUin, transTickCount, messageText.Length, sent, deleted));
 						}
 	                }
 	                else
