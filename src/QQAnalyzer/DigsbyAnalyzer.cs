@@ -209,7 +209,7 @@ namespace QQAnalyzer
 
 			if (Directory.Exists(appDataFolder))
 			{
-				String digsbyFolder = (string)appDataFolder + Path.DirectorySeparatorChar + DigsbyAnalyzer.digsbyFolderName;
+				String digsbyFolder = appDataFolder + Path.DirectorySeparatorChar + DigsbyAnalyzer.digsbyFolderName;
 				if (Directory.Exists(digsbyFolder))
 				{
 					profile.Uin = Profile.unknownUin;
