@@ -221,6 +221,8 @@ namespace QQAnalyzer
 							subStratIndex - 1, 
 							subEndIndex - subStratIndex);
 					}
+					string uninstaller = andrqDirUninstallCommand.Substring(
+						subStratIndex + 1, (subEndIndex == -1 ? andrqDirUninstallCommand.Length : subEndIndex) - subStratIndex - 1);
 					uninstallPath = Path.GetDirectoryName(uninstallPath);
 
 					if (null != uninstallPath)
@@ -294,8 +296,7 @@ namespace QQAnalyzer
 												profile.NotFormattedUin = profile.Uin;
 												profile.Config.Add(AndRqAnalyzer.contactListFile, contatcListFile);
 												profile.Config.Add(AndRqAnalyzer.nicksFile, nicksFile);
-												profile.Config.Add(AndRqAnalyzer.andRqUninstallKeyName, andrqDirUninstallCommand.Substring(
-													subStratIndex + 1, (subEndIndex == -1 ? andrqDirUninstallCommand.Length : subEndIndex) - subStratIndex - 1));
+												profile.Config.Add(AndRqAnalyzer.andRqUninstallKeyName, uninstaller);
 												profile.Config.Add(AndRqAnalyzer.historyFile, filePath);
 
 												Logger.Instance().Trace(string.Format("Found profile {0} with configuration:", profile.Uin));
@@ -338,8 +339,7 @@ namespace QQAnalyzer
 											profile.NotFormattedUin = profile.Uin;
 											profile.Config.Add(AndRqAnalyzer.contactListFile, contatcListFile);
 											profile.Config.Add(AndRqAnalyzer.nicksFile, nicksFile);
-											profile.Config.Add(AndRqAnalyzer.andRqUninstallKeyName, andrqDirUninstallCommand.Substring(
-												subStratIndex + 1, (subEndIndex == -1 ? andrqDirUninstallCommand.Length : subEndIndex) - subStratIndex - 1));
+											profile.Config.Add(AndRqAnalyzer.andRqUninstallKeyName, uninstaller);
 											profile.Config.Add(AndRqAnalyzer.historyFile, filePath);
 
 											yield return profile;
